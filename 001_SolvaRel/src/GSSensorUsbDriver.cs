@@ -5,7 +5,6 @@ using System.Text;
 using System.IO;
 using System.Net.Sockets;
 using System.Diagnostics;
-using Rendalor.DeviceMonitor.Interfaces;
 
 namespace SolvaRel
 {   
