@@ -15,7 +15,6 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Layout;
 using Infragistics.Win.UltraWinTree;
 using System.ComponentModel.Design.Serialization;
-using PADriverLogger;
 using System.Linq;
 using System.Timers;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Management;
 using System.Drawing.Printing;
 using NationalInstruments.UI.WindowsForms;
-using BBSensor;
 
 namespace USBPowerMeter
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using NationalInstruments.UI;
 using NationalInstruments.UI.WindowsForms;
-using ApplicationFiles;
 using System.Collections.Generic;
 using SolvaRel;
 using BBSensorDriver;

@@ -742,23 +742,6 @@ namespace USBPowerMeter
 
         #endregion
 
-        #region Private Delegates
-
-        delegate void UpdateMainFormDelegate( String cmd, String sParam);
-
-        delegate void UpdateOffsetDelegate( string currentOffset);
-
-        delegate void UpdateDutyCycleDelegate( string dutyCycle);
-
-        delegate void CursorVisibleDelegate( XYCursor xycursor, bool visible);
-
-        delegate void UpdateDigitalDisplayDelegateVisible(Label lbl, Boolean bVisible);
-        
-        delegate void UpdateCursorDelegate(XYCursor Cursor, double Num);
-        
-        delegate void ActiveSettingsUpdateDelegate(Object ObjID);
-
-        #endregion
 
     }
 }

@@ -1,14 +1,10 @@
 namespace USBPowerMeter
 {
-    using BBDriver;
 
-    using GSDriver;
 
     using Infragistics.Win.Misc;
     using Infragistics.Win.UltraWinEditors;
 
-    using ml.sensor.main;
-    using ml.utility;
 
     using NationalInstruments.UI;
     using NationalInstruments.UI.WindowsForms;

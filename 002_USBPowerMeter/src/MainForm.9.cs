@@ -14,7 +14,6 @@ using NationalInstruments;
 using NationalInstruments.UI;
 using NationalInstruments.UI.WindowsForms;
 
-using Rendalor.Windows.Forms.Display;
 using Falcon.Windows.Forms;
 
 using Microsoft.Win32.SafeHandles;

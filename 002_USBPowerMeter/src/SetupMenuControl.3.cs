@@ -544,7 +544,7 @@ namespace USBPowerMeter
                         issueCmd.cmdCode = (uint)BBCommands.BBCmdType.BB_SetMode;
                         issueCmd.integerParam = 0x01;
                          
-                        j(issueCmd, e);
+                        UpgradeMainFormEvent(issueCmd, e);
 
                     }
                 }
@@ -723,7 +723,7 @@ namespace USBPowerMeter
                             // changed.
                             issueCmd.cmdCode = (uint)BBCommands.BBCmdType.BB_SetMode;
                             issueCmd.integerParam = 0x02;
-                            j(issueCmd, e);
+                            UpgradeMainFormEvent(issueCmd, e);
                         }
                         //Apply gates
                         if (MainForm.ActiveSensorSettings.gatestart != GateStart
@@ -852,7 +852,7 @@ namespace USBPowerMeter
                     // For example, going from 1.5 dB to 3 dB sends 1.5 through j, and the absolute
                     // value 3 is queued afterwards.
                     issueCmd.doubleParam = FixedOffset - MainForm.ActiveSensorSettings.offset;
-                    j(issueCmd, e);
+                    UpgradeMainFormEvent(issueCmd, e);
                     issueCmd.cmdCode = (uint)BBCommands.BBCmdType.BB_Offset_NewValue;
                     issueCmd.doubleParam = FixedOffset;
                     issueCmd.integerParam = 0x00;

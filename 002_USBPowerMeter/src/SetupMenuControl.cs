@@ -4,16 +4,218 @@ using System.Windows.Forms;
 using Infragistics.Win.Misc;
 using System.Globalization;
 using System.Data.OleDb;
-using PowerSensor;
-using MA24300;
-using CA500;
-using PeakPowerAnalysis;
 
 
 namespace USBPowerMeter
 {
 	public partial class SetupMenuControl : UserControl
 	{
+        /// <summary>
+        /// Raised with a command for the main window to pass on (sender is the command), when a
+        /// list file is to be loaded, and when the list results are to be saved.
+        /// </summary>
+        public event EventHandler UpgradeMainFormEvent;
+        public event EventHandler LoadListTableEvent;
+        public event EventHandler SaveListTableEvent;
+
+        // Sensor modes, as the Mode property numbers its group boxes
+        public int CONTINUOUS_AVG_MODE = 0;
+        public int TIME_SLOT_MODE = 1;
+        public int SCOPE_MODE = 2;
+        public int LIST_MODE = 3;
+        public int HYBRID_MODE = 4;
+        public int ARROW_MODE = 100;
+        // Trigger source index of the external trigger (TriggerMenuControl.EXTERNAL_TRG)
+        private int EXTERNAL_TRIGGER_MODE = 2;
+
+        public SensorMode DisplayMode = SensorMode.Default;
+        public int currentSensorID;
+        public string sensorType;
+        public bool listDone;
+        private int armtyp;
+        private int modGroup;
+        private EventArgs e = EventArgs.Empty;
+        MainForm.cmdParam issueCmd = new MainForm.cmdParam();
+
+        // Limits of the selected sensor model, set by UpdateSensorName
+        private double dFreqMin = 0.01;             //GHz
+        private double dFreqMax = 18;               //GHz
+        private int iAveragesMin = 1;
+        private int iAveragesMax = 1024;
+        private double dOffsetMin = -100;           //dB
+        private double dOffsetMax = 100;            //dB
+        private double dApertureMin = 0.01;         //mSecs
+        private double dApertureMax = 1000;         //mSecs
+        private double dSlotWidthMin = 0.01;        //mSecs
+        private double dSlotWidthMax = 1000;        //mSecs
+        private int iSlotNumMin = 1;
+        private int iSlotNumMax = 128;
+        private double dStartExclMax = 1000;        //mSecs
+        private double dEndExclMax = 1000;          //mSecs
+        private double dScopeMin = 0.01;            //mSecs
+        private double dScopeMax = 1000;            //mSecs
+        private int iBucketMin = 1;
+        private int iBucketMax = 1000;
+        private int iFloatMemoryMax = 65536;
+        private double dSampletimeInternalPos = 6.82880;    //uSecs
+        private double dSampletimeInternalNeg = 6.82880;
+        private double dSampleTimeExternalPos = 7.33470;
+        private double dSampleTimeExternalNeg = 7.33470;
+        private int internalSamplingPos;
+        private int internalSamplingNeg;
+        private int externalSamplingPos;
+        private int externalSamplingNeg;
+
+        public SetupMenuControl()
+        {
+            this.InitializeComponent();
+        }
+
+        private void SetupMenuControl_Load(object sender, EventArgs e)
+        {
+            GeneralSettingMenuMode();
+        }
+
+        public void UpdateSensorID(int id)
+        {
+            currentSensorID = id;
+        }
+
+        /// <summary>
+        /// Sampling rates of the BB sensors, used by UpdateSensorName for their sample times.
+        /// </summary>
+        public void UpdateBBSamplings(String sensor, int intSamplesPos, int intSamplesNeg, int extSamplesPos, int extSamplesNeg)
+        {
+            internalSamplingPos = intSamplesPos;
+            internalSamplingNeg = intSamplesNeg;
+            externalSamplingPos = extSamplesPos;
+            externalSamplingNeg = extSamplesNeg;
+        }
+
+        /// <summary>
+        /// Sets the sensor type and the limits that the field checks use for that model.
+        /// </summary>
+        public void UpdateSensorName(String sensor)
+        {
+            sensorType = sensor;
+            dFreqMin = 0.01;
+            iAveragesMax = 1024;
+            dSampletimeInternalPos = dSampletimeInternalNeg = 6.82880;
+            dSampleTimeExternalPos = dSampleTimeExternalNeg = 7.33470;
+            switch (sensorType)
+            {
+                case "MA24103A":
+                    dFreqMin = 0.025;
+                    dFreqMax = 1;
+                    break;
+                case "MA24104A":
+                    dFreqMin = 0.6;
+                    dFreqMax = 4;
+                    break;
+                case "MA24105A":
+                    dFreqMin = 0.35;
+                    dFreqMax = 4;
+                    break;
+                case "MA24106A":
+                    dFreqMin = 0.05;
+                    dFreqMax = 6;
+                    break;
+                case "MA24108A":
+                case "NI USB-5680":
+                    dFreqMax = 8;
+                    break;
+                case "MA24126A":
+                    dFreqMax = 26;
+                    break;
+                case "MA24240A":
+                    dFreqMax = 40;
+                    break;
+                case "MA24208A":
+                case "NI USB-5684":
+                case "MA24218A":
+                case "NI USB-5683":
+                case "MA24330A":
+                case "MA24331A":
+                case "MA24340A":
+                case "MA24341A":
+                case "MA24350A":
+                case "MA24351A":
+                    dFreqMax = (sensorType == "MA24208A" || sensorType == "NI USB-5684") ? 8 : (sensorType.StartsWith("MA243") ? Double.Parse(sensorType.Substring(5, 2)) : 18);
+                    iAveragesMax = 65536;
+                    dSampletimeInternalPos = dSampletimeInternalNeg = dSampleTimeExternalPos = dSampleTimeExternalNeg = 7.63200;
+                    if (internalSamplingPos != 0)
+                        dSampletimeInternalPos = 1 / (float)internalSamplingPos * 1000000;
+                    if (internalSamplingNeg != 0)
+                        dSampletimeInternalNeg = 1 / (float)internalSamplingNeg * 1000000;
+                    if (externalSamplingPos != 0)
+                        dSampleTimeExternalPos = 1 / (float)externalSamplingPos * 1000000;
+                    if (externalSamplingNeg != 0)
+                        dSampleTimeExternalNeg = 1 / (float)externalSamplingNeg * 1000000;
+                    break;
+                default:
+                    dFreqMax = 18;
+                    break;
+            }
+        }
+
+        public void UpdateArrow2DutyCycle(string dutyCycle)
+        {
+            txtArrowDuty.Text = dutyCycle;
+        }
+
+        /// <summary>
+        /// Stops sampling, shows the time slot groups and sends the time slot mode to the sensor.
+        /// </summary>
+        public void setSlotMode()
+        {
+            issueCmd.cmdCode = 20;
+            issueCmd.integerParam = (int)DataControl.SampleMode.Stop;
+            issueCmd.doubleParam = 0;
+            issueCmd.stringParam = "";
+            Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+            setupSlotMode();
+            btnApplyChanges.BackColor = Color.GhostWhite;
+            issueCmd.cmdCode = 1;
+            issueCmd.integerParam = Mode;
+            issueCmd.doubleParam = 0;
+            issueCmd.stringParam = "";
+            Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+        }
+
+        /// <summary>
+        /// Shows the time slot groups and sends the single sample mode and averaging reset through
+        /// UpgradeMainFormEvent.
+        /// </summary>
+        public void setupSlotMode()
+        {
+            gbxAveraging.Visible = true;
+            gbxAveraging.Dock = DockStyle.Fill;
+            gbxListModeGeneral.Visible = false;
+            btnApplyChanges.Visible = true;
+
+            Mode = TIME_SLOT_MODE;
+
+            gbxContAvgMode.Visible = false;
+            gbxTslotMode.Visible = true;
+            gbxScopeMode.Visible = false;
+            gbxListMode.Visible = false;
+            gbxArrowMode.Visible = false;
+            gbxTslotMode.Dock = DockStyle.Fill;
+            chkbxEnableGatesFences.Enabled = false;
+            issueCmd.cmdCode = 1;
+            issueCmd.integerParam = (int)DataControl.SampleMode.Single;
+            UpgradeMainFormEvent(issueCmd, e);
+            issueCmd.cmdCode = 19;
+            issueCmd.integerParam = (int)DataControl.AveragingReset.Auto;
+            UpgradeMainFormEvent(issueCmd, e);
+            lblAutoAvgSrc.Text = "Autoavgsrc (Slot)";
+            if (AutoAverageType != 0)
+            {
+                txtAutoAvgSrc.Enabled = true;
+                lblAutoAvgSrc.Enabled = true;
+            }
+        }
+
         /// <summary>
         /// Stops sampling, shows the scope groups and sends the scope setup sequence to the current
         /// sensor. The stop command (code 20) goes out first so the mode, averaging and reset
@@ -52,7 +254,7 @@ namespace USBPowerMeter
 				// The command is passed to j and then queued directly, so this code sends it by
 				// both routes; the extra Enqueue call is what makes this block different from the
 				// shared j path.
-				j(issueCmd, e);
+				UpgradeMainFormEvent(issueCmd, e);
 				Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
 			}
             //SetMode
@@ -80,12 +282,12 @@ namespace USBPowerMeter
             //ResetAvg
             issueCmd.cmdCode = 19;
             issueCmd.integerParam = (int)DataControl.AveragingReset.Auto;
-            j(issueCmd, e);
+            UpgradeMainFormEvent(issueCmd, e);
             issueCmd.cmdCode = 1;
             issueCmd.integerParam = (int)DataControl.SampleMode.Single;
             // Single sample mode is set only after the averaging reset, so the first single
             // acquisition uses the new averaging settings.
-            j(issueCmd, e);
+            UpgradeMainFormEvent(issueCmd, e);
 
             if (sensorType == "MA24218A" || sensorType == "NI USB-5683" || sensorType == "MA24208A" || sensorType == "NI USB-5684" || sensorType == "MA24330A" || sensorType == "MA24331A" || sensorType == "MA24340A" || sensorType == "MA24341A" || sensorType == "MA24350A" || sensorType == "MA24351A")
             {
@@ -98,7 +300,7 @@ namespace USBPowerMeter
 				    AverageCount = iFloatMemoryMax/ScopeNumPoints;
 				    issueCmd.cmdCode = 13;
 				    issueCmd.integerParam = AverageCount;
-				    j(issueCmd,e);
+				    UpgradeMainFormEvent(issueCmd,e);
 			    }
             }
 
@@ -107,7 +309,7 @@ namespace USBPowerMeter
 		    // The forced reset comes after any change to AverageCount, so averaging restarts using
 		    // the capped count.
 		    issueCmd.integerParam = (int)DataControl.AveragingReset.Forced;
-		    j(issueCmd,e);
+		    UpgradeMainFormEvent(issueCmd,e);
 			
 			lblAutoAvgSrc.Text = "Autoavgsrc (Point)";
 			// The auto-average source field is enabled only when an auto averaging type is
@@ -144,17 +346,17 @@ namespace USBPowerMeter
 			{
 				issueCmd.cmdCode = 74;
 				issueCmd.doubleParam = 0; 
-				j(issueCmd, e);
+				UpgradeMainFormEvent(issueCmd, e);
 				Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
 			}
 			
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = (int)DataControl.SampleMode.Single;
-			j(issueCmd, e);
+			UpgradeMainFormEvent(issueCmd, e);
 			
             issueCmd.cmdCode = 19;
 			issueCmd.integerParam =	(int)DataControl.AveragingReset.Auto;
-			j(issueCmd, e);
+			UpgradeMainFormEvent(issueCmd, e);
 			lblAutoAvgSrc.Text = "Autoavgsrc (Point)";
 			if(AutoAverageType != 0)
 			{
@@ -224,10 +426,10 @@ namespace USBPowerMeter
 
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = LIST_MODE;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 			issueCmd.cmdCode = 19;
 			issueCmd.integerParam = (int)DataControl.AveragingReset.Forced;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 		}
 
 		/// <summary>
@@ -282,10 +484,10 @@ namespace USBPowerMeter
 			Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
 			issueCmd.cmdCode = 19;
 			issueCmd.integerParam = (int)DataControl.AveragingReset.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = (int)DataControl.SampleMode.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 
 			txtAutoAvgSrc.Enabled = false;
 			lblAutoAvgSrc.Text = "Autoavgsrc";
@@ -316,10 +518,10 @@ namespace USBPowerMeter
 			chkbxEnableGatesFences.Enabled = false;
 			issueCmd.cmdCode = 19;
 			issueCmd.integerParam = (int)DataControl.AveragingReset.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = (int)DataControl.SampleMode.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 
 			txtAutoAvgSrc.Enabled = false;
 			lblAutoAvgSrc.Text = "Autoavgsrc";
@@ -349,10 +551,10 @@ namespace USBPowerMeter
 			chkbxEnableGatesFences.Enabled = false;
 			issueCmd.cmdCode = 19;
 			issueCmd.integerParam = (int)DataControl.AveragingReset.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = (int)DataControl.SampleMode.Default;
-			j(issueCmd,e);
+			UpgradeMainFormEvent(issueCmd,e);
 
 			txtAutoAvgSrc.Enabled = false;
 			lblAutoAvgSrc.Text = "Autoavgsrc";
@@ -410,7 +612,7 @@ namespace USBPowerMeter
 			chkbxEnableGatesFences.Enabled = false;
 			issueCmd.cmdCode = 1;
 			issueCmd.integerParam = (int)DataControl.SampleMode.Default;
-			j(issueCmd, e);
+			UpgradeMainFormEvent(issueCmd, e);
 
 			txtAutoAvgSrc.Enabled = false;
 			lblAutoAvgSrc.Text = "Autoavgsrc";

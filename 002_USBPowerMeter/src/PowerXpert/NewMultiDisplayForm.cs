@@ -3,7 +3,6 @@ namespace PowerXpert
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-    using PowerXpert.Properties;
     using ArrowDigitalDisplay.Windows.Forms;
     using USBPowerMeter;
 
