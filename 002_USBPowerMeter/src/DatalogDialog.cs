@@ -6,7 +6,6 @@ namespace USBPowerMeter
     using System.Drawing;
     using System.Windows.Forms;
     using System.IO;
-    using Infragistics.Win.Misc;
 
     /// <summary>
     /// This class defines the DataLogging Dialog box.

@@ -10,10 +10,6 @@ using Microsoft.Win32;
 using BBSensorDriver;
 using SolvaRel;
 using System.Security.Permissions;
-using Infragistics.Win.UltraWinDataSource;
-using Infragistics.Win.UltraWinGrid;
-using Infragistics.Win.Layout;
-using Infragistics.Win.UltraWinTree;
 using System.ComponentModel.Design.Serialization;
 using System.Linq;
 using System.Timers;
@@ -1086,6 +1082,55 @@ namespace USBPowerMeter
 
             }
 
+        }
+
+        /// <summary>
+        /// Model and serial number of the selected sensor; both null when no sensor is selected.
+        /// </summary>
+        private string[] GetSensorModel()
+        {
+            string[] modelAndSerial = new string[2];
+            TreeNode sensorNode = falconTreeView1.SelectedNode;
+            if (sensorNode != null)
+            {
+                if (sensorNode.Parent != null)
+                    sensorNode = sensorNode.Parent;
+                modelAndSerial[0] = sensorNode.Text.Split(',')[0];
+                if (sensorNode.Nodes.ContainsKey("serial"))
+                    modelAndSerial[1] = sensorNode.Nodes["serial"].Text.Replace("S/N:", "");
+            }
+            return modelAndSerial;
+        }
+
+        /// <summary>
+        /// Shows the selected sensor's settings again once the sensor has restored or deleted them.
+        /// </summary>
+        private void LoadDefaultSettings()
+        {
+            if (falconTreeView1.SelectedNode != null)
+                UpdateActiveSettings(selectedNodeID);
+        }
+
+        private void utilitiesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            EnableSingleSensorDisplayStripMenuItem();
+        }
+
+        /// <summary>
+        /// Opens the single sensor display and its settings window; the settings in force when the
+        /// settings window closes are kept for the next time it opens.
+        /// </summary>
+        private void singleSensorDisplayStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (singleSensorDisplayForm == null)
+            {
+                singleSensorDisplayForm = new SingleSensorDisplayForm();
+                singleSensorDisplayForm.FormClosed += delegate { singleSensorDisplayForm = null; };
+                singleSensorDisplayForm.Show(this);
+            }
+            singleSensorSettingsForm = new SingleSensorSettingsForm(singleSensorDisplaySettings, this);
+            singleSensorSettingsForm.SettingsValueChanged += delegate(SingleSensorDisplaySettings settings) { singleSensorDisplaySettings = settings; };
+            singleSensorSettingsForm.Show(this);
         }
 
         /// <summary>

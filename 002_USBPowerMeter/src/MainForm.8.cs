@@ -2,8 +2,6 @@ namespace USBPowerMeter
 {
 
 
-    using Infragistics.Win.Misc;
-    using Infragistics.Win.UltraWinEditors;
 
 
     using NationalInstruments.UI;

@@ -9,12 +9,7 @@ using BBSensorDriver;
 using BBFirmwareUpdater;
 using NationalInstruments.UI.WindowsForms;
 using NationalInstruments.UI;
-using Infragistics.Win;
-using Infragistics.Win.Misc;
 using PowerXpert;
-using Infragistics.Shared;
-using Infragistics.Win.UltraWinDataSource;
-using Infragistics.Win.UltraWinGrid;
 using Microsoft.VisualBasic;
 using System.Xml.Serialization;
 
@@ -140,7 +135,7 @@ namespace USBPowerMeter
 
         #region USB Connect / Disconnect by Threaded Event
         // Create these objects so that any method can get to them
-        readonly ManagementEventWatcher watcher = new ManagementEventWatcher();
+        ManagementEventWatcher watcher = new ManagementEventWatcher();
         /// <summary>
         /// Shared between the device-change event and the code that reacts to it; the watcher
         /// raises events on a worker thread, so UI work based on this flag must go through the
@@ -178,6 +173,7 @@ namespace USBPowerMeter
         private float scaleFactor;
         private SingleSensorDisplayForm singleSensorDisplayForm;
         private SingleSensorSettingsForm singleSensorSettingsForm;
+        private SingleSensorDisplaySettings singleSensorDisplaySettings;
 
 
         #endregion

@@ -7,8 +7,6 @@ namespace USBPowerMeter
     using System.Drawing;
     using System.Text;
     using System.Windows.Forms;
-    using Infragistics;
-    using Infragistics.Win.Misc;
 
     public class SaveRecallDialog : Form
     {

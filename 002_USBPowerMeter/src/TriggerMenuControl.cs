@@ -7,8 +7,6 @@ using System.Data;
 using System.Text;
 using System.Resources;
 using System.Globalization;
-using Infragistics.Win.UltraWinEditors;
-using Infragistics.Win;
 
 namespace USBPowerMeter
 {
