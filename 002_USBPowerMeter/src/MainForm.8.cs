@@ -329,18 +329,18 @@ namespace USBPowerMeter
                 // setContinuousMode is called.
                 this.gsSetupControl.Mode = 0;
 
-                this.gsSetupControl.PowerMode = this.ActiveSensorSettings.powerMode;
-                this.gsSetupControl.CenterFreq = this.ActiveSensorSettings.frequency;
-                this.gsSetupControl.CenterFreqUnits = this.ActiveSensorSettings.freqUnits;
-                this.gsSetupControl.SpanUnits = this.ActiveSensorSettings.spanUnits;
-                this.gsSetupControl.Span = this.ActiveSensorSettings.span;
-                this.gsSetupControl.Relative = this.ActiveSensorSettings.relative;
-                this.gsSetupControl.Resolution = (int)this.ActiveSensorSettings.resolution;
-                this.gsSetupControl.Hold = this.ActiveSensorSettings.hold;
-                this.gsSetupControl.Amplification = this.ActiveSensorSettings.amplification;
-                this.gsSetupControl.Averages = this.ActiveSensorSettings.averages;
-                this.gsSetupControl.Offset = this.ActiveSensorSettings.offset;
-                this.gsSetupControl.PowerUnits = this.ActiveSensorSettings.powerUnit;
+                this.gsSetupControl.PowerMode = ActiveSensorSettings.powerMode;
+                this.gsSetupControl.CenterFreq = ActiveSensorSettings.frequency;
+                this.gsSetupControl.CenterFreqUnits = ActiveSensorSettings.freqUnits;
+                this.gsSetupControl.SpanUnits = ActiveSensorSettings.spanUnits;
+                this.gsSetupControl.Span = ActiveSensorSettings.span;
+                this.gsSetupControl.Relative = ActiveSensorSettings.relative;
+                this.gsSetupControl.Resolution = (int)ActiveSensorSettings.resolution;
+                this.gsSetupControl.Hold = ActiveSensorSettings.hold;
+                this.gsSetupControl.Amplification = ActiveSensorSettings.amplification;
+                this.gsSetupControl.Averages = ActiveSensorSettings.averages;
+                this.gsSetupControl.Offset = ActiveSensorSettings.offset;
+                this.gsSetupControl.PowerUnits = ActiveSensorSettings.powerUnit;
 
                 this.gsSetupControl.setContinuousMode();
 
@@ -350,17 +350,17 @@ namespace USBPowerMeter
 
                 // "WAIT" is shown only while hold is off, because a held reading keeps its last
                 // value.
-                if (!this.ActiveSensorSettings.hold)
+                if (!ActiveSensorSettings.hold)
                 {
                     this.UpdateMainForm("WAIT", "");
                 }                
             }
             else
             {
-                this.ctrlSetupMenu.Chapert = this.ActiveSensorSettings.aperture;
-                this.ctrlSetupMenu.DutyCycle = this.ActiveSensorSettings.cwduty;
-                this.ctrlSetupMenu.Unit = this.ActiveSensorSettings.unit;
-                this.ctrlSetupMenu.Relative = this.ActiveSensorSettings.relative;
+                this.ctrlSetupMenu.Chapert = ActiveSensorSettings.aperture;
+                this.ctrlSetupMenu.DutyCycle = ActiveSensorSettings.cwduty;
+                this.ctrlSetupMenu.Unit = ActiveSensorSettings.unit;
+                this.ctrlSetupMenu.Relative = ActiveSensorSettings.relative;
 
                 this.waveForm.ClearData();
 
@@ -382,7 +382,7 @@ namespace USBPowerMeter
 
                 // Stored mode 100 uses the arrow layout, and it also hides the trigger panel by
                 // collapsing Panel2.
-                if (this.ActiveSensorSettings.mode == 100)
+                if (ActiveSensorSettings.mode == 100)
                 {
                     this.ctrlSetupMenu.setupArrowMode();
                     this.spltCntrMenues.Panel2Collapsed = true;
@@ -411,13 +411,13 @@ namespace USBPowerMeter
 
             // Stored mode 1 stands for time slot. When the sensor is already in that mode, the
             // handler leaves and the slot fields are not overwritten.
-            if (this.ActiveSensorSettings.mode == 1)
+            if (ActiveSensorSettings.mode == 1)
                 return;
 
-            this.ctrlSetupMenu.TslotNumSlots = this.ActiveSensorSettings.tsltnum;
-            this.ctrlSetupMenu.TslotWidth = this.ActiveSensorSettings.tsltwdth;
-            this.ctrlSetupMenu.TslotExclusionStart = this.ActiveSensorSettings.tsltexs;
-            this.ctrlSetupMenu.TslotExclusionEnd = this.ActiveSensorSettings.tsltexe;
+            this.ctrlSetupMenu.TslotNumSlots = ActiveSensorSettings.tsltnum;
+            this.ctrlSetupMenu.TslotWidth = ActiveSensorSettings.tsltwdth;
+            this.ctrlSetupMenu.TslotExclusionStart = ActiveSensorSettings.tsltexs;
+            this.ctrlSetupMenu.TslotExclusionEnd = ActiveSensorSettings.tsltexe;
 
             this.waveForm.ClearData();
 
@@ -461,16 +461,16 @@ namespace USBPowerMeter
             }
 
             // Stored mode 2 stands for scope.
-            if (this.ActiveSensorSettings.mode == 2)
+            if (ActiveSensorSettings.mode == 2)
                 return;
 
-            this.ctrlSetupMenu.ScopePeriod = this.ActiveSensorSettings.period;
-            this.ctrlSetupMenu.ScopeNumPoints = this.ActiveSensorSettings.numScopePoints;
-            this.ctrlSetupMenu.GateStart = this.ActiveSensorSettings.gatestart;
-            this.ctrlSetupMenu.GateEnd = this.ActiveSensorSettings.gateend;
-            this.ctrlSetupMenu.FenceStart = this.ActiveSensorSettings.fencestart;
-            this.ctrlSetupMenu.FenceEnd = this.ActiveSensorSettings.fenceend;
-            this.ctrlSetupMenu.GateEnable = this.ActiveSensorSettings.gateEnable;
+            this.ctrlSetupMenu.ScopePeriod = ActiveSensorSettings.period;
+            this.ctrlSetupMenu.ScopeNumPoints = ActiveSensorSettings.numScopePoints;
+            this.ctrlSetupMenu.GateStart = ActiveSensorSettings.gatestart;
+            this.ctrlSetupMenu.GateEnd = ActiveSensorSettings.gateend;
+            this.ctrlSetupMenu.FenceStart = ActiveSensorSettings.fencestart;
+            this.ctrlSetupMenu.FenceEnd = ActiveSensorSettings.fenceend;
+            this.ctrlSetupMenu.GateEnable = ActiveSensorSettings.gateEnable;
 
             this.waveForm.ClearData();
 
@@ -512,7 +512,7 @@ namespace USBPowerMeter
 
             // List mode shows the table instead of the waveform and toolbar, and it hides the
             // trigger menu.
-            if (this.ActiveSensorSettings.mode == this.ctrlSetupMenu.LIST_MODE)
+            if (ActiveSensorSettings.mode == this.ctrlSetupMenu.LIST_MODE)
                 return;
 
             logDataToolStripMenuItem.Enabled = false;
