@@ -951,5 +951,542 @@ namespace USBPowerMeter
 
             }
         }
+
+        public void CreatePowerSensor6Thread(object sensorInfo)
+        {
+            // Thread loop for one PowerSensor6 (serial sensors PID_FFC9 and PID_FFCC). It follows
+            // CreatePowerSensor4Thread above, minus the PowerSensor4-only parts (forward/reverse
+            // arrow display, VSWR, power modes, power-all summary): PowerSensor6 gives a single
+            // reading, so it drives digitalDisplay1/2 and the normal multi-display panel, like the
+            // other single-reading loops (CreatePowerSensor18Thread, CreateMA24240Thread).
+            Label serialNumberLabel = new Label();
+            string strDummy = "";
+            string answer = null;
+            string stats = "1 Avgs";
+            Object theGenericObject;
+            cmdParam deqCommand = new cmdParam();
+            bool bresult = false;
+            double tableOffset;
+            String sStatus;
+            PowerSensor6 r = null;
+            graphDisplayInfo theGraphDisplayInfos = new graphDisplayInfo();
+            settingsParam aSettingsParam = new settingsParam();
+            threadFlags threadFlag = new threadFlags();
+
+            BitVector32 display = new BitVector32(0);
+            int DISPLAY_1 = BitVector32.CreateMask();
+            int DISPLAY_2 = BitVector32.CreateMask(DISPLAY_1);
+            int GRAPH_1 = BitVector32.CreateMask(DISPLAY_2);
+            // The digital display this sensor owns (display 1 or 2), or null for none.
+            DigitalDisplay.Windows.Forms.DigitalDisplay dd = null;
+            try
+            {
+                threadFlag = (threadFlags)sensorInfo;
+                r = new PowerSensor6(threadFlag.sPort);
+                r.myID = threadFlag.sid;	// the Thread ID for Queue
+                Thread.Sleep(1000);
+
+                if (!r.SerialConnectionOpen(1))
+                {
+                    throw new Exception();
+                }
+                Thread.Sleep(50);
+
+                sensorList.Add(r);
+
+                UpdateMainForm("WAIT", "");
+
+                // PowerSensor6.SendStart returns the first reply line, or "" when none came; only
+                // "ERROR" (the port failed) means the sensor is not usable.
+                answer = r.SendStart();
+                Thread.Sleep(200);
+                if (answer == "ERROR")
+                {
+                    throw new Exception();
+                }
+                answer = "";
+                r.ReadIDN();
+                Thread.Sleep(100);
+                AddNodeToTreeList(Thread.CurrentThread.Name, r.modelNo, r.serialNo, r.comPort, r.firmwareVersionNo);
+                Thread.Sleep(100);
+                if (r.GetAllSettings() == "OK")
+                {
+                    UpdateActiveSettings(r.myID);
+                }
+                else
+                {
+                    throw new Exception();
+                }
+
+                LogForm.LogStatement(Thread.CurrentThread.Name + " started");
+                Thread.Sleep(100);
+                display = assignDelegate(display);
+                LogForm.LogStatement(Thread.CurrentThread.Name + ": " + display.ToString());
+                dd = display[DISPLAY_1] ? digitalDisplay1 : (display[DISPLAY_2] ? digitalDisplay2 : null);
+                if (dd != null)
+                {
+                    UpdateDigitalDisplay(dd.lblComPort, r.comPort);
+                    UpdateDigitalDisplay(dd.lblLogging, "Log Data: OFF");
+                    UpdateDigitalDisplay(dd.lblZero, "Not Zeroed");
+                    UpdateDigitalDisplay(dd.lblAverages, "1 Avgs");
+                    UpdateDigitalDisplay(dd.lblFrequency, r.dFreq.ToString("0.0000") + " GHz");
+                    UpdateDigitalDisplay(dd.lblOffset, "Offset");
+                    UpdateDigitalDisplay(dd.lblSensorModel, r.modelNo);
+                    UpdateDigitalDisplay(dd.lblSerialNumber, r.serialNo);
+                    UpdateDigitalDisplay(dd.lblMsgLowRight, "");
+                    UpdateDigitalDisplay(dd.lblWarnTop, "");
+                }
+
+                UpdateMainForm("DONE", "");
+
+                while (r.IsAlive)
+                {
+                    dd = display[DISPLAY_1] ? digitalDisplay1 : (display[DISPLAY_2] ? digitalDisplay2 : null);
+                    theGenericObject = Qcontroller.DequeueFromMain(r.myID);
+                    if (bSendManualCommand)
+                    {
+                        bSendManualCommand = false;
+                        LogForm.LogStatement(sManualCommand);
+                        r.SendCommand(sManualCommand);
+                        Thread.Sleep(10);
+                        LogForm.LogStatement(r.ReceiveReply());
+                        sManualCommand = "";
+                    }
+                    if (theGenericObject != null)
+                    {
+                        deqCommand = (cmdParam)theGenericObject;
+                        if (deqCommand.cmdCode == 0x36)	// kill: leave the loop after this pass
+                        {
+                            r.requestPowerFlag = false;
+                            r.IsAlive = false;
+                        }
+                        else if (deqCommand.cmdCode == 0x3B)	// offset table on/off
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                strDummy = deqCommand.integerParam == 1 ? "Offset table enabled." : "Offset table disabled.";
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblMsgLowRight, strDummy);
+                                }
+                                UpdateMultipleDisplayNotifications(r.myID, strDummy);
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x24)	// load offset table
+                        {
+                            strDummy = r.CommandManager(theGenericObject) == "OK" ? "Offset table applied." : "Error in setting offset table.";
+                            if (dd != null)
+                            {
+                                UpdateDigitalDisplay(dd.lblMsgLowRight, strDummy);
+                            }
+                            UpdateMultipleDisplayNotifications(r.myID, strDummy);
+                        }
+                        else if (deqCommand.cmdCode == 0x3A)	// report the offset table
+                        {
+                            // PowerSensor6 keeps its table locally (CommandManager has no case for
+                            // this code), so it is read straight from freqArray/offsetArray.
+                            strDummy = "";
+                            for (int i = 0; i < 15; i++)
+                            {
+                                strDummy += r.freqArray[i].ToString("0.00") + FILE_DELIMITER + r.offsetArray[i].ToString("0.00") + "|";
+                            }
+
+                            updateOffset(strDummy.TrimEnd('|'));
+                        }
+                        else if (deqCommand.cmdCode == 0x2C)	// zero
+                        {
+                            r.CommandManager(theGenericObject);	// sends ZERO, does not wait for a reply
+
+                            UpdateMainForm("WAIT", "");
+
+                            for (int i = 20; i > 0; i--)
+                            {
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblMain, "Zeroing " + i.ToString());
+                                }
+                                aSettingsParam.power = "Zeroing " + i.ToString();
+                                UpdateMultipleDisplay(r.myID, (object)aSettingsParam);
+
+                                Thread.Sleep(1000);
+                            }
+                            UpdateMainForm("DONE", "");
+
+                            string zeroReply = r.ReceiveReply();
+                            LogForm.LogStatement(zeroReply);
+                            if (zeroReply != "OK")
+                            {
+                                r.bZero = false;
+                            }
+                            strDummy = zeroReply == "OK" ? "Zero successful!" : "Zero failed!";
+                            if (dd != null)
+                            {
+                                UpdateDigitalDisplay(dd.lblZero, zeroReply == "OK" ? "Zeroed" : "Not Zeroed");
+                                UpdateDigitalDisplay(dd.lblMsgLowRight, strDummy);
+                            }
+                            UpdateMultipleDisplayNotifications(r.myID, strDummy);
+
+                            UpdateMainForm("ARM", r.serialNo);
+                        }
+                        else if (deqCommand.cmdCode == 0x21)	// frequency
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                LogForm.LogStatement("OK");
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblFrequency, deqCommand.doubleParam.ToString("0.0000") + " GHz");
+                                }
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x02) //turn the sensor on/off (sleep)
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                LogForm.LogStatement("OK");
+                                strDummy = deqCommand.integerParam == 1 ? "Sensor put on hold!" : "Sensor set to run!";
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblMsgLowRight, strDummy);
+                                }
+                                UpdateMultipleDisplayNotifications(r.myID, strDummy);
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x2D)	// Datalog is ON/OFF/ERR
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                LogForm.LogStatement("OK");
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblLogging, deqCommand.doubleParam == 0 ? "Log Data: OFF" : "Log Data: ON");
+                                }
+                            }
+                            else
+                            {
+                                MessageBox.Show("Data logging could not start. File access denied!");
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x34)	// firmware upgrade mode
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                string COMPortWithError = "";
+                                string COMPortWithNoError = "";
+                                firmwareLoadInProgress = true;
+                                displayUsbCableConnectionResetMessage();
+                                FindSensorsInUpgradeMode(ref COMPortWithError, ref COMPortWithNoError);
+
+                                if (isSensorInUpgradeMode && COMPortWithError != "")
+                                {
+                                    applicationResetMessage(true);
+                                    UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError);
+                                    collectUserRecords.ShowDialog(this);
+                                    firmwareLoadInProgress = false;
+                                }
+                            }
+                            else
+                            {
+                                MessageBox.Show("Failed to set sensor in upgrade mode. Please try again");
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x1F) // 0 turns relative off, 1 turns it on
+                        {
+                            // PowerSensor6.CommandManager only captures the reference power, so
+                            // the relative flag and offset are kept here.
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                if (deqCommand.integerParam == 1)
+                                {
+                                    r.dRelativeOffset = r.dOffset;
+                                    r.bRelative = true;
+                                }
+                                else
+                                {
+                                    r.bRelative = false;
+                                }
+                            }
+                        }
+                        else if (deqCommand.cmdCode == 0x0D)	// averages
+                        {
+                            if (r.CommandManager(theGenericObject) == "OK")
+                            {
+                                stats = deqCommand.integerParam.ToString() + " Avgs";
+                                LogForm.LogStatement("OK");
+                                if (dd != null)
+                                {
+                                    UpdateDigitalDisplay(dd.lblAverages, stats);
+                                }
+                            }
+                        }
+                        else if (deqCommand.cmdCode == Display.ASSIGN_DISPLAY_1 || deqCommand.cmdCode == Display.ASSIGN_DISPLAY_2)
+                        {
+                            display[DISPLAY_1] = deqCommand.cmdCode == Display.ASSIGN_DISPLAY_1;
+                            display[DISPLAY_2] = !display[DISPLAY_1];
+                            dd = display[DISPLAY_1] ? digitalDisplay1 : digitalDisplay2;
+                            UpdateDigitalDisplay(dd.lblOffset, r.dOffset.ToString("0.00") + " dB");
+                            UpdateDigitalDisplay(dd.lblComPort, r.comPort);
+                            UpdateDigitalDisplay(dd.lblLogging, r.bLogging ? "Log Data: ON" : "Log Data: OFF");
+                            UpdateDigitalDisplay(dd.lblZero, r.bZero ? "Zeroed" : "Not Zeroed");
+                            UpdateDigitalDisplay(dd.lblAverages, stats);
+                            UpdateDigitalDisplay(dd.lblFrequency, r.dFreq.ToString("0.0000") + " GHz");
+                            UpdateDigitalDisplay(dd.lblSensorModel, r.modelNo);
+                            UpdateDigitalDisplay(dd.lblSerialNumber, r.serialNo);
+                            UpdateDigitalDisplay(dd.lblMain, "--");
+                        }
+                        else if (deqCommand.cmdCode == Display.RELEASE_DISPLAY_1)
+                        {
+                            display[DISPLAY_1] = false;
+                        }
+                        else if (deqCommand.cmdCode == Display.RELEASE_DISPLAY_2)
+                        {
+                            display[DISPLAY_2] = false;
+                        }
+                        else if (deqCommand.cmdCode == Display.RELEASE_INTERNAL_GRAPH)
+                        {
+                            display[GRAPH_1] = false;
+                        }
+                        else if (deqCommand.cmdCode == Display.ASSIGN_INTERNAL_GRAPH)
+                        {
+                            display[GRAPH_1] = true;
+                        }
+                        else
+                        {
+                            answer = r.CommandManager(theGenericObject);
+                            if (answer == "ERR")
+                            {
+                                MessageBox.Show("Command failed! Check log for details.", "Command error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            }
+                            else if (answer == "A_ERR")
+                            {
+                                MessageBox.Show("Command failed! Sensor did not respond in time.", "Command error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            }
+                            LogForm.LogStatement(answer);
+                            answer = "";
+                        }
+                        aSettingsParam.freq = r.dFreq;
+                        aSettingsParam.averages = r.nAverages;
+                        aSettingsParam.model = r.modelNo;
+                        aSettingsParam.port = r.comPort;
+                        aSettingsParam.serial = r.serialNo;
+                        aSettingsParam.offset = r.dOffset;
+                        aSettingsParam.zero = r.bZero;
+                        aSettingsParam.datalog = r.bLogging;
+                        aSettingsParam.power = "";
+                        aSettingsParam.gate = 0x2;
+                        UpdateMultipleDisplay(r.myID, (object)aSettingsParam);
+                    }
+                    else
+                    {
+                        aSettingsParam.freq = r.dFreq;
+                        aSettingsParam.averages = r.nAverages;
+                        aSettingsParam.model = r.modelNo;
+                        aSettingsParam.port = r.comPort;
+                        aSettingsParam.serial = r.serialNo;
+                        aSettingsParam.offset = r.dOffset;
+                        aSettingsParam.zero = r.bZero;
+                        aSettingsParam.datalog = r.bLogging;
+                        aSettingsParam.gate = 0x2;
+
+                        // Offset-table correction for the current frequency: the same interpolation
+                        // as GetOffsetFromTable, which only accepts a PowerSensor4.
+                        tableOffset = 0;
+                        if (r.bOffsetTableApplied)
+                        {
+                            int last = Array.IndexOf(r.freqArray, 0d);
+                            last = (last == -1) ? r.freqArray.Length - 1 : Math.Max(last - 1, 0);
+                            if (r.dFreq <= r.freqArray[0])
+                            {
+                                tableOffset = r.offsetArray[0];
+                            }
+                            else if (r.dFreq >= r.freqArray[last])
+                            {
+                                tableOffset = r.offsetArray[last];
+                            }
+                            else
+                            {
+                                for (int i = 0; i < last; i++)
+                                {
+                                    if (r.dFreq >= r.freqArray[i] && r.dFreq <= r.freqArray[i + 1])
+                                    {
+                                        tableOffset = InterpolateXY(r.offsetArray[i], r.offsetArray[i + 1], r.freqArray[i], r.freqArray[i + 1], r.dFreq);
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+
+                        // PowerSensor6 only answers PWR? requests; with requestPowerFlag off (hold)
+                        // nothing is read and the last reading is shown again below.
+                        if (r.requestPowerFlag)
+                        {
+                            answer = r.RequestPower();	// also writes the data log
+                            if (answer == "No Sensor")
+                            {
+                                break;
+                            }
+                            if (r.bOffsetTableApplied)
+                            {
+                                answer = (Double.Parse(answer) + tableOffset).ToString("0.00");
+                            }
+                        }
+                        // RequestPower formats its reading in the current culture, so it is parsed
+                        // with the current culture below.
+                        if (answer == "ERR" || answer == "" || answer == "TIMED_OUT" || answer.IndexOf("Aborted!") >= 0 || answer.IndexOf("OK") >= 0)
+                        {
+                            bresult = false;
+                            answer = (r.answer + tableOffset).ToString();
+                        }
+                        else
+                        {
+                            bresult = true;
+                        }
+
+                        //********************update the graph*******************
+                        if (display[GRAPH_1] && bresult)
+                        {
+                            theGraphDisplayInfos.mode = 0;
+                            theGraphDisplayInfos.GatePower = "";
+                            theGraphDisplayInfos.stringParam = answer;
+                            theGraphDisplayInfos.Offset = r.bRelative ? r.dOffset - r.dRelativeOffset : r.dOffset;
+                            theGraphDisplayInfos.bRelative = r.bRelative;
+                            UpdateInternalGraph(theGraphDisplayInfos);
+                        }
+
+                        // The reading in dBm (dB when relative) with the fixed offset applied.
+                        double level = Double.Parse(answer) + (r.bRelative ? r.dOffset - r.dRelativeOffset : r.dOffset);
+                        if (r.bRelative && r.iUnit != 0)
+                        {
+                            aSettingsParam.power = (100.0 * Math.Pow(10.0, level / 10.0)).ToString("0.00") + "%";
+                        }
+                        else if (r.bRelative)
+                        {
+                            aSettingsParam.power = level.ToString("0.00") + " dB";
+                        }
+                        else if (r.iUnit == 1)	// uW
+                        {
+                            aSettingsParam.power = (1000.0 * Math.Pow(10.0, level / 10.0)).ToString("0.00") + " uW";
+                        }
+                        else if (r.iUnit == 2)	// mW
+                        {
+                            aSettingsParam.power = Math.Pow(10.0, level / 10.0).ToString("0.00") + " mW";
+                        }
+                        else if (r.iUnit == 3)	// W
+                        {
+                            aSettingsParam.power = (Math.Pow(10.0, level / 10.0) / 1000.0).ToString("0.00") + " W";
+                        }
+                        else	// dBm
+                        {
+                            aSettingsParam.power = level.ToString("0.00") + " dBm";
+                        }
+                        if (dd != null)
+                        {
+                            UpdateDigitalDisplay(dd.lblGate, "Average Power");
+                            UpdateDigitalDisplay(dd.lblMain, aSettingsParam.power);
+                        }
+                        UpdateMultipleDisplay(r.myID, (object)aSettingsParam);
+
+                        // Status word read by RequestPower (reply flagged with 'E'); same bits as
+                        // the other single-reading sensors.
+                        sStatus = "";
+                        if (r.status != 0)
+                        {
+                            if ((r.status & 16) == 16) sStatus += "Range 1 over range\n";
+                            if ((r.status & 4) == 4) sStatus += "Range 1 zeroing error\n";
+                            if ((r.status & 8) == 8) sStatus += "Range 2 zeroing error\n";
+                            if ((r.status & 2) == 2) sStatus += "Temp over range\n";
+                            if ((r.status & 1) == 1) sStatus += "Temp change > 10C\n";
+                        }
+
+                        if (dd != null)
+                        {
+                            UpdateDigitalDisplay(dd.lblWarnTop, sStatus);
+                            UpdateDigitalDisplay(dd.lblOffset, r.dOffset.ToString("0.00") + " dB");
+                        }
+
+                        UpdateMultipleDisplayErrors(r.myID, sStatus);
+                        answer = "";
+                    }
+                    Thread.Sleep(2);
+                }
+                Thread.Sleep(50);
+                r.SerialConnectionClose();
+
+                UpdateMainForm("DONE", "");
+            }
+
+            catch (ThreadAbortException)
+            {
+                UpdateMainForm("DONE", "");
+                LogForm.LogStatement(Thread.CurrentThread.Name + " aborted");
+                if (r != null)
+                {
+                    r.SerialConnectionClose();
+                }
+                serialNumberLabel = null;
+            }
+            catch (FormatException)
+            {
+                UpdateMainForm("DONE", "");
+                LogForm.LogStatement(Thread.CurrentThread.Name + " aborted");
+                if (r != null)
+                {
+                    r.SerialConnectionClose();
+                }
+            }
+            catch (Exception ex)
+            {
+                UpdateDigitalDisplay(serialNumberLabel, "No Sensor.");
+                LogForm.LogStatement(ex.Message);
+
+                MessageBox.Show("Press OK, disconnect the sensor and re-connect after a pause.", "Connection Error");
+                serialNumberLabel = null;
+                if (r != null)
+                {
+                    r.SerialConnectionClose();
+                }
+            }
+            finally
+            {
+                UpdateMainForm("REMOVE", threadFlag.sPort);
+                if (r != null)
+                {
+                    r.requestPowerFlag = false;
+                }
+                UpdateMainForm("DONE", "");
+
+                dd = display[DISPLAY_1] ? digitalDisplay1 : (display[DISPLAY_2] ? digitalDisplay2 : null);
+                if (dd != null)
+                {
+                    UpdateDigitalDisplay(dd.lblComPort, "Port Num");
+                    UpdateDigitalDisplay(dd.lblLogging, "Log Data: OFF");
+                    UpdateDigitalDisplay(dd.lblZero, "Not Zeroed");
+                    UpdateDigitalDisplay(dd.lblAverages, "Avgs");
+                    UpdateDigitalDisplay(dd.lblFrequency, "Cal Freq");
+                    UpdateDigitalDisplay(dd.lblOffset, "Offset");
+                    UpdateDigitalDisplay(dd.lblSensorModel, "Model");
+                    UpdateDigitalDisplay(dd.lblSerialNumber, "SerialNo");
+                    UpdateDigitalDisplay(dd.lblMain, "No Sensor");
+                    UpdateDigitalDisplay(dd.lblWarnTop, "");
+                }
+
+                display = releaseDelegate(display);
+
+                if (r != null)
+                {
+                    Qcontroller.Remove(r.myID);	// remove the Queue
+                    if ((r.serialNo != null))
+                    {
+                        SettingsStorage.Remove(r.serialNo);
+                    }
+                    sensorThreadList.Remove(r.myID);
+                    sensorList.Remove(r);
+                }
+                LogForm.LogStatement("Removing " + Thread.CurrentThread.Name);
+
+                RemoveNodeFromTreeList(Thread.CurrentThread.Name);
+
+            }
+        }
     }
 }
