@@ -228,9 +228,9 @@ namespace USBPowerMeter
                 paramStruct.integerParam = Int32.Parse(commControl.ReadLine());
                 // Only the three known power modes are accepted; any other value aborts the whole
                 // read before anything is stored.
-                if (paramStruct.integerParam != (int)POWER_MODE.AVG &&
-                    paramStruct.integerParam != (int)POWER_MODE.PEAK &&
-                    paramStruct.integerParam != (int)POWER_MODE.PEAK_TO_AVG)
+                if (paramStruct.integerParam != (int)BBDeviceLib.POWER_MODE.AVG &&
+                    paramStruct.integerParam != (int)BBDeviceLib.POWER_MODE.PEAK &&
+                    paramStruct.integerParam != (int)BBDeviceLib.POWER_MODE.PEAK_TO_AVG)
                     throw new Exception();
                 SettingsStorage.UpdateMyNewSetting(paramStruct, serialNo);
                 powerMode = paramStruct.integerParam;
