@@ -106,7 +106,17 @@ namespace USBPowerMeter
       public SocketCommControl(String devicePath)
       {
           usbDevicePath = devicePath;
-          gsSensor = new GSSensorUsbDriver();
+          gsSensor = CreateGSDriver();
+      }
+
+      /// <summary>
+      /// The GS driver: the in-process simulator when the UseGSSensorSimulator setting is true.
+      /// </summary>
+      public static ISensorDriver CreateGSDriver()
+      {
+          if (System.Configuration.ConfigurationManager.AppSettings["UseGSSensorSimulator"] == "true")
+              return new GSSensorUsbDriverSimulator();
+          return new GSSensorUsbDriver();
       }
 
       public override int ReadTimeout

@@ -737,7 +737,7 @@ namespace USBPowerMeter
             }
 
             //GS Sensor
-            GSSensorUsbDriver GsUsbSensor = new GSSensorUsbDriver();
+            ISensorDriver GsUsbSensor = SocketCommControl.CreateGSDriver();
             List<string> GsSensors = new List<string>();
 
             GsUsbSensor.Find(ref GsSensors);
