@@ -30,7 +30,8 @@ namespace USBPowerMeter
 
         public string[] GetSensorVIDList()
         {
-            return new string[] { "VID_1A2B" };
+            // The vendor ID in the GS driver's device path (GSSensorUsbDriver.Find)
+            return new string[] { "VID_0B5B" };
         }
 
         public string[] GetSensorPIDList()

@@ -14,7 +14,7 @@
 //     PID     default: serial PS18 PID_FFCB, PS6 PID_FFC9, PS4 PID_FF80; usb PID_FF82; gs PID_FF86; tcp PID_0000.
 //   e.g. serial:PS18:MA24118A:SN1001:1.2.3:PID_FFCB  usb:PS18:MA24218A:SN2001:1.2.3  tcp::MA24118A:SN4001:1.2.3
 //   Options: --list=PATH (env SENSOR_STANDIN_LIST, default /tmp/sensor-standin.list), --vid=VID_xxxx
-//   (env SENSOR_STANDIN_VID, default VID_1A2B), --tcp-port=N, --gs-port=N, --link-dir=DIR (/tmp),
+//   (env SENSOR_STANDIN_VID, default VID_0B5B), --tcp-port=N, --gs-port=N, --link-dir=DIR (/tmp),
 //   --level=DBM (default input level, -10), --control=FIFO (control lines from a FIFO, made if missing).
 //
 // Sensor list file (rewritten atomically whenever the set changes, deleted on quit): one line per

@@ -77,7 +77,7 @@ namespace SensorStandIn
 
         TcpListener listener;
         Socket client;
-        Process socat;
+        Process socat, holder;   // holder keeps the pty slave open
 
         public Sensor(string kind, string family, string model, string serial, string firmware, string pid, double level)
         {
@@ -117,19 +117,21 @@ namespace SensorStandIn
             lock (sync)
             {
                 try { if (socat != null && !socat.HasExited) socat.Kill(); } catch (Exception) { }
+                try { if (holder != null && !holder.HasExited) holder.Kill(); } catch (Exception) { }
             }
             if (Kind == "serial")
                 try { File.Delete(Endpoint); } catch (Exception) { }
         }
 
-        // The program opens and closes the port; socat ends when the pty slave is closed, so it is
-        // started again. wait-slave: the link exists at once, the TCP connection is made on open.
+        // socat ends when the pty slave is closed, so a holder process keeps the slave open while
+        // the program opens and closes the port (the link then stays, and replies come at once);
+        // socat is started again should it end all the same.
         void SocatLoop()
         {
             while (running)
             {
                 try { File.Delete(Endpoint); } catch (Exception) { }
-                var psi = new ProcessStartInfo("socat", "pty,link=" + Endpoint + ",raw,echo=0,wait-slave tcp:127.0.0.1:" + Port)
+                var psi = new ProcessStartInfo("socat", "pty,link=" + Endpoint + ",raw,echo=0,wait-slave,pty-interval=0.01 tcp:127.0.0.1:" + Port)
                 { UseShellExecute = false, RedirectStandardError = true };
                 Process p;
                 lock (sync)
@@ -139,7 +141,11 @@ namespace SensorStandIn
                 }
                 p.ErrorDataReceived += (s, e) => { };
                 p.BeginErrorReadLine();
+                for (int i = 0; i < 500 && !File.Exists(Endpoint) && !p.HasExited; i++) Thread.Sleep(10);
+                Process h = Process.Start(new ProcessStartInfo("sh", "-c \"exec sleep 2147483647 < '" + Endpoint + "'\"") { UseShellExecute = false });
+                lock (sync) holder = h;
                 p.WaitForExit();
+                try { if (!h.HasExited) h.Kill(); } catch (Exception) { }
                 if (running) Thread.Sleep(20);
             }
         }

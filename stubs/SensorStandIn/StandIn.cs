@@ -16,7 +16,7 @@ namespace SensorStandIn
     {
         readonly List<Sensor> sensors = new List<Sensor>();
         readonly ManualResetEvent stopped = new ManualResetEvent(false);
-        string vid = Environment.GetEnvironmentVariable("SENSOR_STANDIN_VID") ?? "VID_1A2B";
+        string vid = Environment.GetEnvironmentVariable("SENSOR_STANDIN_VID") ?? "VID_0B5B";
         int tcpPort = 23, gsPort = 59001;
         string linkDir = "/tmp";
         double defaultLevel = -10;
