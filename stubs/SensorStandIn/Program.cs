@@ -9,6 +9,8 @@
 //             usb     line protocol on a free TCP port, reached through the BBSensorDriver stand-in. LF.
 //             tcp     the network sensor (PowerSensor18E): 127.0.0.1:23 (--tcp-port). CR line ends.
 //             gs      GsScpiServer (SCPI) on 127.0.0.1:59001 (--gs-port).
+//     A serial, usb or tcp sensor serves one connection at a time, as a device in use does: a
+//     connection made while its client is still connected is closed at once.
 //     family  PS18 (PowerSensor18/18E/18Usb, also the MA24240 loop), PS6, PS4, GS; empty = from kind/PID
 //             (serial: PID_FFC9/FFCC -> PS6, PID_FF80/FF8B -> PS4, others PS18).
 //     PID     default: serial PS18 PID_FFCB, PS6 PID_FFC9, PS4 PID_FF80; usb PID_FF82; gs PID_FF86; tcp PID_0000.

@@ -157,10 +157,24 @@ namespace SensorStandIn
                 Socket s;
                 try { s = listener.AcceptSocket(); }
                 catch (Exception) { break; }
+                // Open to one client at a time, as a device in use is: another open while the
+                // client is still connected is closed at once (the program's rescans open every
+                // sensor they find); a client that has gone is replaced.
+                if (Connected(client))
+                {
+                    s.Close();
+                    continue;
+                }
                 Socket old = Interlocked.Exchange(ref client, s);
                 try { old?.Close(); } catch (Exception) { }
                 new Thread(() => Serve(s)) { IsBackground = true, Name = "serve " + Serial }.Start();
             }
+        }
+
+        static bool Connected(Socket s)
+        {
+            try { return s != null && !(s.Poll(0, SelectMode.SelectRead) && s.Available == 0); }
+            catch (Exception) { return false; }
         }
 
         void Serve(Socket s)
