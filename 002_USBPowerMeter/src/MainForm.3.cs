@@ -69,13 +69,12 @@ namespace USBPowerMeter
                 thisSensor = new PowerSensor18E(stThreadFlags.sPort);
                 thisSensor.myID = stThreadFlags.sid;
 
-                //Attempt to open port if it is not already
-                while (!thisSensor.IsAlive)
-                {System.Threading.Thread.Sleep(10);}
-
-                // Waits one second after the port comes up before the first command is sent to the
-                // sensor.
+                // Waits one second for the connect begun by the constructor before the first
+                // command is sent. A connect that failed has cleared IsAlive by then and ends in
+                // the connection error below.
                 System.Threading.Thread.Sleep(1000);
+                if (!thisSensor.IsAlive)
+                    throw (new Exception());
 
                 // A reset that returns "ERROR" is treated as a failed connection. The general
                 // handler then asks the user to reconnect, and the finally block removes the

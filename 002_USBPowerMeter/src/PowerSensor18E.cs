@@ -1842,7 +1842,9 @@ namespace USBPowerMeter
 
                 // The send is asynchronous, so this returns before the bytes leave. Callers then
                 // wait for the answer in TCPRead, and the receive for that answer is posted from
-                // SendData.
+                // SendData. Reply is emptied before the send, so a late reply to an earlier
+                // command is discarded and the answer, however soon it comes, is kept.
+                Reply = "";
                 client.BeginSend(byData, 0, byData.Length, SocketFlags.None, new AsyncCallback(SendData), client);
                 
             }
@@ -1866,10 +1868,6 @@ namespace USBPowerMeter
 
                         int sent = remote.EndSend(iar);
                         
-                        // Reply is emptied once the send completes and before the receive for the
-                        // answer is posted. A late reply to an earlier command that arrives before
-                        // this point is therefore discarded.
-                        Reply = "";
                         remote.BeginReceive(data, 0, 1024, SocketFlags.None,
                                         new AsyncCallback(ReceiveData), remote);
                    }        
