@@ -136,7 +136,7 @@ namespace USBPowerMeter
                 System.Windows.Forms.MessageBox.Show(
                     "No sensor connected! Data logging cannot start.");
 
-                this.Hide();
+                this.DialogResult = DialogResult.Cancel;
                 return;
             }
 
@@ -162,7 +162,7 @@ namespace USBPowerMeter
                 {
                     MessageBox.Show("Enter an integer between 0 to 300 secs");
                     tbxLogInterval.Text = "0";
-                    this.Hide();
+                    this.DialogResult = DialogResult.Cancel;
                     return;
                 }
             
@@ -174,7 +174,7 @@ namespace USBPowerMeter
                     {
                         MessageBox.Show("Enter an integer between 0 to 300 secs");
                         tbxLogInterval.Text = "0";
-                        this.Hide();
+                        this.DialogResult = DialogResult.Cancel;
                         return;
                     }
                 }
@@ -207,7 +207,7 @@ namespace USBPowerMeter
                 //Show the Save File dialog box
                 saveFileDialog1.ShowDialog();
 
-                this.Hide();
+                this.DialogResult = DialogResult.Cancel;
             }
             catch
             {
@@ -262,7 +262,7 @@ namespace USBPowerMeter
         {
             // Stopping always sends the stop command, even if no logger is recorded for this
             // sensor.
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
             dataLogParam.cmdCode = 45;
             dataLogParam.integerParam = 0;
             dataLogParam.doubleParam = 0;

@@ -32,7 +32,7 @@ namespace USBPowerMeter
         {
             // Both branches first send command 20 with parameter 3, then the save (39) or recall
             // (40) command for the chosen slot, in that order on the same sensor queue.
-            this.Hide();
+            this.DialogResult = DialogResult.Cancel;
             // The branch is chosen by the button caption, which btnRecall_CheckedChanged keeps in
             // step with the radio buttons; changing the caption text changes which command is
             // sent.
