@@ -612,31 +612,37 @@ namespace USBPowerMeter
             switch (saveFileDialog1.FilterIndex)
             {
 
-                case 1: Clipboard.GetImage().Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
+                case 1: screenCapture.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Bmp);
                     break;
-                case 2: Clipboard.GetImage().Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                case 2: screenCapture.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
                     break;
-                case 3: Clipboard.GetImage().Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
+                case 3: screenCapture.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                     break;
-                case 4: Clipboard.GetImage().Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Gif);
+                case 4: screenCapture.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Gif);
                     break;
                 default: break;
             }
 
         }
 
+        /// <summary>
+        /// The window's image taken by Capture screen, saved by saveFileDialog1_FileOK.
+        /// </summary>
+        private System.Drawing.Bitmap screenCapture;
+
         private void captureScreenToolStripMenuItem_Click(object sender, EventArgs e)
         {
             
-            // Alt+PrintScreen puts an image of the active window on the clipboard. The loop below
-            // pumps messages for about 50 × 10 ms = 0.5 s so the image is there before the save
-            // dialog asks for it.
-            SendKeys.Send("%{PRTSC}");
+            // The loop pumps messages for about 50 × 10 ms = 0.5 s so the closed menu is painted
+            // over before the window's image is copied from the screen.
             for (int i = 0; i < 50; i++)
             {
                     Thread.Sleep(10);
                     Application.DoEvents();
             }
+            screenCapture = new System.Drawing.Bitmap(Width, Height);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(screenCapture))
+                g.CopyFromScreen(Location, System.Drawing.Point.Empty, Size);
             
             saveFileDialog1.ShowDialog();
 
