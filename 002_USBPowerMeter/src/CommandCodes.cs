@@ -451,9 +451,12 @@ namespace USBPowerMeter
         {
             CMD_ZeroSensor = PowerSensor.ZERO,
             CMD_SetOffsetTable = PowerSensor.OFFTBL,
-            // Setup 3 is recalled: the default setup.
-            CMD_SetACTIVE_SETTING_ID = PowerSensor.RECALL,
-            CMD_RestartSensor = PowerSensor.RST,
+            // Sent with 3 ahead of the reset and the delete: arm type 3 (standby), as the
+            // save/recall dialog sends code 20 with 3 ahead of its save or recall.
+            CMD_SetACTIVE_SETTING_ID = PowerSensor.TRGARMTYP,
+            // Sent with 0: the recall of setup 0, which the sensor threads send as RST and then
+            // reread every setting ("Reset successful!").
+            CMD_RestartSensor = PowerSensor.RECALL,
             CMD_SetSensorTimeout = PowerSensor.TIMEOUT,
             CMD_DeleteAllUserSavedSettings = PowerSensor.DELETE,
             CMD_GetOffsetTable = PowerSensor.GETOFFSET,

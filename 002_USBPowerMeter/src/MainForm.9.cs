@@ -79,8 +79,8 @@ namespace USBPowerMeter
 
             //resets sensor back to default setttings
             cmdWork.cmdCode = (uint)Common.PM_CommandCode.CMD_SetACTIVE_SETTING_ID; // set active setting id from sensor
-            // Selecting setup id 3 (default) is queued ahead of the restart, so the sensor comes
-            // back up on default settings.
+            // Arm type 3 (standby) is queued ahead of the reset, as the save/recall dialog does
+            // ahead of its recall.
             cmdWork.integerParam = 3; //3=recallsetup id = default
             cmdWork.doubleParam = 0;
             cmdWork.stringParam = "";
@@ -481,8 +481,8 @@ namespace USBPowerMeter
 
             //resets sensor back to default setttings
             cmdWork.cmdCode = (uint)Common.PM_CommandCode.CMD_SetACTIVE_SETTING_ID; // set active setting id from sensor
-            // The default setup is made active before the delete is queued, so the sensor is not
-            // left on a user setup that is being erased.
+            // Arm type 3 (standby) is queued ahead of the delete, as the save/recall dialog does
+            // ahead of its save.
             cmdWork.integerParam = 3; //3=recallsetup id = default
             cmdWork.doubleParam = 0;
             cmdWork.stringParam = "";
