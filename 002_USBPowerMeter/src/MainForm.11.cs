@@ -1154,6 +1154,7 @@ namespace USBPowerMeter
                 {
                     singleSensorDisplayStripMenuItem.Enabled = true;
                     SensorModel = MA24103AModel;
+                    SelectedSensorID = selectedNodeID;
                 }
                 else
                     singleSensorDisplayStripMenuItem.Enabled = false;
