@@ -724,9 +724,10 @@ namespace USBPowerMeter
         {
             SortedList<string, string> portList = new SortedList<string, string>();
             string devicePath = string.Empty;
-            // The static path map is rebuilt on every scan, so keys from earlier scans are
-            // discarded.
-            usbDevicePathList = new SortedList<string, string>();
+            // The static path map is rebuilt on every full scan; a scan for socket sensors only
+            // keeps the USB paths that the sensor threads still look up.
+            if (!checkSocketOnly)
+                usbDevicePathList = new SortedList<string, string>();
             List<string> sensorDevicePaths = new List<string>();
 
             if (!checkSocketOnly)
@@ -767,8 +768,8 @@ namespace USBPowerMeter
                             string modelNumber = tokens[1];
 
                             // The key is "model SN:serial". A duplicate key from two matching
-                            // product IDs throws, because this method has no catch.
-                            usbDevicePathList.Add(modelNumber + " SN:" + serialNumber, devicePath);
+                            // product IDs throws at portList, because this method has no catch.
+                            usbDevicePathList[modelNumber + " SN:" + serialNumber] = devicePath;
                             portList.Add(modelNumber + " SN:" + serialNumber, productType);
                         }
                     }
