@@ -1441,6 +1441,7 @@ namespace USBPowerMeter
             this.Controls.Add(this.gbxTrigger);
             this.Name = "TriggerMenuControl";
             resources.ApplyResources(this, "$this");
+            this.Load += new System.EventHandler(this.TriggerMenuControl_Load);
             this.gbxTrigger.ResumeLayout(false);
             this.gbxTrigger.PerformLayout();
             this.ResumeLayout(false);
