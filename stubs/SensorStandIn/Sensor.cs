@@ -38,6 +38,9 @@ namespace SensorStandIn
             { "FIXOFF", "0" }, { "TIMEOUT", "10" }, { "CHUNIT", "0" },
             { "INTERNAL_TRIGGER_SAMPLES", "64,64" }, { "EXTERNAL_TRIGGER_SAMPLES", "32,32" },
         };
+        // The MA24240A's aperture is whole milliseconds (the setup panel rounds it to one before
+        // its range check), so its default is 1 ms, not 0.01.
+        static readonly Dictionary<string, string> Ma24240ADefaults = new Dictionary<string, string> { { "CHAPERT", "1" } };
 
         public string Kind { get; }      // serial | usb | tcp | gs
         public string Family { get; }    // PS18 | PS6 | PS4 | GS
@@ -240,7 +243,7 @@ namespace SensorStandIn
         string Get(string name)
         {
             string v;
-            if (settings.TryGetValue(name, out v) || Defaults.TryGetValue(name, out v)) return v;
+            if (settings.TryGetValue(name, out v) || (Model == "MA24240A" && Ma24240ADefaults.TryGetValue(name, out v)) || Defaults.TryGetValue(name, out v)) return v;
             return null;
         }
 
