@@ -53,7 +53,7 @@ namespace NationalInstruments.UI
         }
     }
 
-    // Kept with the plot only; this stand-in always draws a plot's data as set by the graph's Plot methods.
+    // Kept with the plot; only TimingMode Strip is used (by WaveformGraph.PlotYAppend).
     public class AnalogWaveformPlotOptions
     {
         public AnalogWaveformPlotOptions(AnalogWaveformPlotDisplayMode displayMode, AnalogWaveformPlotScaleMode scaleMode, AnalogWaveformPlotTimingMode timingMode)

@@ -30,9 +30,11 @@ namespace NationalInstruments.UI
         // Most points kept by WaveformGraph.PlotYAppend; older ones are dropped first.
         public int HistoryCapacity { get; set; } = 1000;
 
+        // Its TimingMode Strip makes WaveformGraph.PlotYAppend scroll the trace along a Fixed X axis.
+        public AnalogWaveformPlotOptions DefaultWaveformPlotOptions { get; set; }
+
         // Kept only; this stand-in does not use them.
         public double DefaultIncrement { get; set; } = 1;
-        public AnalogWaveformPlotOptions DefaultWaveformPlotOptions { get; set; }
         public ColorPrecedence LineColorPrecedence { get; set; }
         public FormatString ToolTipXFormat { get; set; }
         public Color XErrorHighLineColor { get; set; }
@@ -63,6 +65,13 @@ namespace NationalInstruments.UI
         }
 
         internal void Clear() { xs.Clear(); ys.Clear(); }
+
+        // Moves every point by dx along X.
+        internal void ShiftX(double dx)
+        {
+            for (int i = 0; i < xs.Count; i++)
+                xs[i] += dx;
+        }
 
         // The index of the point whose X is nearest to x, or -1 when there is no data.
         internal int NearestIndex(double x)

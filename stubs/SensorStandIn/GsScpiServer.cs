@@ -138,10 +138,11 @@ public static class GsScpiServer
             { "*RST", "SYST:PRES" }, { "FETC", "FETC:POW" }, { "READ", "READ:POW" }, { "MEAS", "MEAS:POW" },
             { "TRAC", "TRAC:DATA" }, { "DET:FUNC", "DET" },
         };
-        // key -> { min, max, 1 if the value must be a whole number }
+        // key -> { min, max, 1 if the value must be a whole number }. FREQ:CHW is the span: the
+        // program's Power Hunter sends stop - start (34 to 36 GHz by default), CW max up to 70 GHz.
         static readonly Dictionary<string, double[]> Limits = new Dictionary<string, double[]>
         {
-            { "FREQ:CENT", new[] { 0, 110e9, 1 } }, { "FREQ:CHW", new[] { 100, 1e9, 1 } },
+            { "FREQ:CENT", new[] { 0, 110e9, 1 } }, { "FREQ:CHW", new[] { 100, 110e9, 1 } },
             { "AVER:COUN", new[] { 1, 65536, 1.0 } }, { "CALC:CWM:COUN", new[] { 1, 6, 1.0 } },
             { "CALC:CWM:THR", new[] { -100, 30, 0.0 } }, { "CORR:OFFS", new[] { -100, 100, 0.0 } },
             { "TRAC:POIN", new[] { 2, 10001, 1.0 } },
