@@ -224,6 +224,7 @@ namespace USBPowerMeter
             // 
             this.falconTreeView1.BackColor = System.Drawing.Color.WhiteSmoke;
             this.falconTreeView1.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.falconTreeView1.ContextMenuStrip = this.contextMenuStrip1;
             this.falconTreeView1.Cursor = System.Windows.Forms.Cursors.Hand;
             resources.ApplyResources(this.falconTreeView1, "falconTreeView1");
             this.falconTreeView1.DrawMode = System.Windows.Forms.TreeViewDrawMode.OwnerDrawAll;

@@ -32,6 +32,8 @@ public partial class MainForm : Form
         InitializeComponent();
 
         UpgradeGraphEvent += new EventHandler(ctrlGraphMenu_UpgradeGraphEvent);
+        // The graph toolbar's handlers (txtXAxis, the Y boxes, cmbScale) raise the event through m.
+        m = UpgradeGraphEvent;
         ctrlSetupMenu.UpgradeMainFormEvent += new EventHandler(ctrlSetupMenu_UpgradeMainFormEvent);
         gsSetupControl.UpgradeMainFormEvent += new EventHandler(gsSetupCtrlMenu_UpgradeMainFormEvent);
         ctrlSetupMenu.LoadListTableEvent += new EventHandler(ctrlSetupMenu_LoadListTableEvent);

@@ -370,6 +370,7 @@ namespace USBPowerMeter
                     gsSetupControl.Resolution = (int)ActiveSensorSettings.resolution;
                     gsSetupControl.setupContinuousMode();
                     grdGSGridView.Visible = false;
+                    instrCtrlStrip.Visible = true;
                     continuousToolStripMenuItem.BackColor = Color.DarkSeaGreen;
                     powerHunterStripMenuItem.BackColor = Color.Gainsboro;
                     channelMonitorStripMenuItem.BackColor = Color.Gainsboro;
@@ -475,6 +476,7 @@ namespace USBPowerMeter
                     {
                         tblListData.Visible = false;
                         waveForm.Visible = true;
+                        instrCtrlStrip.Visible = true;
                     }
                     else
                     {

@@ -242,11 +242,12 @@ namespace USBPowerMeter
                 cursorGateEnd.Visible = false;
             }
 
-            // The graph mode starts as the sensor mode. Hybrid mode is then graphed as mode 0.
+            // The graph mode starts as the sensor mode. Hybrid and arrow modes are then graphed as
+            // mode 0 (power against time).
             internalGraphMode = ActiveSensorSettings.mode;
 
             //remap these modes for graphing purposes
-            if (ActiveSensorSettings.mode == ctrlSetupMenu.HYBRID_MODE)
+            if (ActiveSensorSettings.mode == ctrlSetupMenu.HYBRID_MODE || ActiveSensorSettings.mode == ctrlSetupMenu.ARROW_MODE)
             {
                 internalGraphMode = 0;
             }
