@@ -193,6 +193,8 @@ public class SetupTriggerModeTests : IDisposable
     public void ModesSwitchTheSensorsChannelModeAndThePanel()
     {
         SetupMenuControl setup = Setup("MA24218A", 0);
+        List<int> graphModes = new List<int>();   // the main window draws its graph for the mode it is told
+        setup.UpgradeMainFormEvent += (s, e) => { MainForm.cmdParam p = (MainForm.cmdParam)s; if (p.cmdCode == 1) graphModes.Add(p.integerParam); };
         PowerSensor18Usb sensor = OpenUsb();
         try
         {
@@ -202,9 +204,11 @@ public class SetupTriggerModeTests : IDisposable
                 Tuple.Create<Action, int>(setup.setListMode, setup.LIST_MODE),
                 Tuple.Create<Action, int>(setup.setContinuousMode, setup.CONTINUOUS_AVG_MODE) })
             {
+                graphModes.Clear();
                 step.Item1();
                 SendQueued(sensor);
                 Assert.Equal(step.Item2, setup.Mode);
+                Assert.True(graphModes.Count == 0 || graphModes.Last() == step.Item2);   // list mode's graph comes from setupListMode
                 Assert.Equal(step.Item2.ToString(CultureInfo.InvariantCulture), Stored("CHMOD?"));
             }
         }

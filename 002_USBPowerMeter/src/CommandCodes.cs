@@ -423,11 +423,11 @@ namespace USBPowerMeter
     public static class DataControl
     {
         /// <summary>
-        /// Stop goes out as the arm type of code 20 (3 = standby); Default and Single go to the
-        /// UpgradeMainFormEvent handler's case 1 as graph modes (0 time, 1 time slot), like the
-        /// arm types 0 auto and 1 single.
+        /// Stop goes out as the arm type of code 20 (3 = standby); Default and Single go only to the
+        /// UpgradeMainFormEvent handler's case 1 as graph modes: Default from the continuous-type
+        /// setups (0, time), Single from the scope setups (2, scope).
         /// </summary>
-        public enum SampleMode { Default = 0, Single = 1, Stop = 3 };
+        public enum SampleMode { Default = 0, Single = 2, Stop = 3 };
 
         /// <summary>
         /// Argument of AUTOAVGSRC (code 16): the sensor takes 1 and up; the menu then shows 1.

@@ -182,7 +182,7 @@ namespace USBPowerMeter
         }
 
         /// <summary>
-        /// Shows the time slot groups and sends the single sample mode and averaging reset through
+        /// Shows the time slot groups and sends the time slot graph mode and averaging reset through
         /// UpgradeMainFormEvent.
         /// </summary>
         public void setupSlotMode()
@@ -202,7 +202,7 @@ namespace USBPowerMeter
             gbxTslotMode.Dock = DockStyle.Fill;
             chkbxEnableGatesFences.Enabled = false;
             issueCmd.cmdCode = 1;
-            issueCmd.integerParam = (int)DataControl.SampleMode.Single;
+            issueCmd.integerParam = TIME_SLOT_MODE;
             UpgradeMainFormEvent(issueCmd, e);
             issueCmd.cmdCode = 19;
             issueCmd.integerParam = (int)DataControl.AveragingReset.Auto;
