@@ -399,7 +399,6 @@ namespace BBFirmwareUpdater
             this.revertToolStripMenuItem.Name = "revertToolStripMenuItem";
             this.revertToolStripMenuItem.Size = new System.Drawing.Size(188, 22);
             this.revertToolStripMenuItem.Text = "Disable Failsafe Mode";
-            this.revertToolStripMenuItem.Visible = false;
             this.revertToolStripMenuItem.Click += new System.EventHandler(this.revertToolStripMenuItem_Click);
             // 
             // Updater
