@@ -19,10 +19,14 @@
 //
 // Sensor list file (rewritten atomically whenever the set changes, deleted on quit): one line per
 // sensor, TAB separated: kind model serial firmware vid pid endpoint (endpoint = 127.0.0.1:<port>,
-// or the pty link path for kind serial).
+// or the pty link path for kind serial). A serial sensor sent UPGRADE restarts into its loader: its
+// pty goes away (ending the program's connection) and comes back at the same path, listed as kind
+// "upgrade" with an 8th field, the name its port shows in WMI: Rendalor Sensor Upgrade Driver. It
+// stays so until re-plugged (remove SERIAL, add SENSOR).
 //
 // Control lines (stdin, the control FIFO, or StandIn.Execute): level SERIAL|all DBM; remove SERIAL;
-// add SENSOR; list; quit.
+// add SENSOR; list; flash SERIAL BASE N [FILE] (the Adler-32 of the N bytes of flash at BASE, which
+// the firmware update wrote; FILE gets the bytes); quit.
 //
 // Line protocol (one reply line per command unless said otherwise; numbers use '.'):
 //   IDN?              Rendalor,<model>,<serial>,M<serial>,<firmware>  (UPDATE_ME_<firmware> after UPGRADE)
@@ -33,7 +37,7 @@
 //   GATEVALUES?       gate average dBm,gate peak dBm        STATUS? 0    TMP? temperature    IDNFPGA? <firmware>
 //   NAME value        any other setting: stored, answers OK; NAME? answers the stored value or its default
 //   CWREL 1           relative: readings minus the reading at that moment; CWREL 0 absolute
-//   START             OK (PS4: no reply)   STOP HAT LAT ABT CHOLD ZERO: OK    UPGRADE: no reply
+//   START             OK (PS4: no reply)   STOP HAT LAT ABT CHOLD ZERO: OK    UPGRADE: no reply (serial: loader, above)
 //   RST               defaults back, OK;  SAVE n / RECALL n (ERR when slot n is empty) / DELETE: OK
 //   LOADLIST len OK; READY? READY; then raw 512-byte blocks (USB only) each OK; READY? READY;
 //   LISTSTART         OK, results (comma separated dBm, one per list row) come later by RDBUF or unasked;
@@ -72,7 +76,7 @@ namespace SensorStandIn
             }
             foreach (Sensor s in standIn.Sensors)
                 Console.WriteLine(s.Kind + " " + s.Family + " " + s.Model + " " + s.Serial + " " + s.Pid + " at " + s.Endpoint);
-            Console.WriteLine("list file " + standIn.ListPath + "; control lines: level SERIAL|all DBM, remove SERIAL, add SPEC, list, quit");
+            Console.WriteLine("list file " + standIn.ListPath + "; control lines: level SERIAL|all DBM, remove SERIAL, add SPEC, list, flash SERIAL BASE N [FILE], quit");
             new Thread(() =>
             {
                 string line;

@@ -50,6 +50,10 @@ namespace SensorStandIn
         public string Endpoint { get; private set; }
         /// <summary>Simulated input signal level in dBm.</summary>
         public double Level { get { return level; } set { level = value; if (Kind == "gs") GsScpiServer.SetLevel(Serial, value); } }
+        /// <summary>A serial sensor after UPGRADE: it plays its loader (listed as kind "upgrade").</summary>
+        public bool InLoader { get; private set; }
+        /// <summary>Called (on a pool thread) when the sensor's list line changes; set by StandIn.</summary>
+        public Action ListChanged;
 
         volatile bool running;
         double level;
@@ -304,7 +308,16 @@ namespace SensorStandIn
                     settings[head] = arg;
                     return "OK";
                 case "TRGARMTYP": settings[head] = arg; singleDone = false; return "OK";
-                case "UPGRADE": upgradeRequested = true; return null;   // the sensor restarts into its loader
+                case "UPGRADE":
+                    upgradeRequested = true;   // the sensor restarts into its loader
+                    if (Kind == "serial")
+                    {
+                        // Its port goes away (the program's connection ends) and comes back as the loader's.
+                        InLoader = true;
+                        try { if (socat != null && !socat.HasExited) socat.Kill(); } catch (Exception) { }
+                        ThreadPool.QueueUserWorkItem(_ => ListChanged?.Invoke());
+                    }
+                    return null;
                 case "LOADLIST":
                     listLength = ParseInt(arg); listBytes = new List<byte>(); listEntries = null; listResult = null;
                     return "OK";
@@ -498,6 +511,12 @@ namespace SensorStandIn
                 }
                 page[a % 4096] = data[i];
             }
+        }
+
+        /// <summary>The n bytes of flash from baseAddr (what the updater wrote there).</summary>
+        public byte[] Flash(uint baseAddr, int n)
+        {
+            lock (sync) return Enumerable.Range(0, n).Select(i => ReadFlash(baseAddr + (uint)i)).ToArray();
         }
 
         byte ReadFlash(uint a) { byte[] page; return flash.TryGetValue(a / 4096, out page) ? page[a % 4096] : (byte)0xFF; }

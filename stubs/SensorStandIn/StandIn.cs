@@ -94,6 +94,7 @@ namespace SensorStandIn
                 throw new ArgumentException("serial " + f[3] + " is already played");
             var sensor = new Sensor(kind, family, model, f[3], f[4], pid, level);
             sensor.Start(kind == "tcp" ? tcpPort : kind == "gs" ? gsPort : 0, linkDir);
+            sensor.ListChanged = () => { if (Find(sensor.Serial) == sensor) WriteList(); };
             lock (sensors) sensors.Add(sensor);
             if (writeList) WriteList();
             return sensor;
@@ -109,8 +110,8 @@ namespace SensorStandIn
             return true;
         }
 
-        /// <summary>Control line: level SERIAL|all DBM, remove SERIAL, add SPEC, list, quit.
-        /// Returns the text to show.</summary>
+        /// <summary>Control line: level SERIAL|all DBM, remove SERIAL, add SPEC, list,
+        /// flash SERIAL BASE N [FILE], quit. Returns the text to show.</summary>
         public string Execute(string line)
         {
             string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -126,9 +127,19 @@ namespace SensorStandIn
                         return hit.Count > 0 ? "level " + w[1] + " " + dBm.ToString(CultureInfo.InvariantCulture) + " dBm" : "no sensor " + w[1];
                     case "remove": return Remove(w[1]) ? "removed " + w[1] : "no sensor " + w[1];
                     case "add": return "added " + Add(w[1]).Endpoint;
+                    case "flash":
+                        {
+                            Sensor s = Find(w[1]);
+                            if (s == null) return "no sensor " + w[1];
+                            byte[] data = s.Flash(uint.Parse(w[2], CultureInfo.InvariantCulture), int.Parse(w[3], CultureInfo.InvariantCulture));
+                            if (w.Length > 4) File.WriteAllBytes(w[4], data);
+                            uint a = 1, b = 0;
+                            foreach (byte x in data) { a = (a + x) % 65521; b = (b + a) % 65521; }
+                            return "flash " + w[1] + " " + w[2] + ": " + data.Length + " bytes, Adler-32 " + ((b << 16) | a).ToString(CultureInfo.InvariantCulture) + (w.Length > 4 ? ", written to " + w[4] : "");
+                        }
                     case "list": return string.Join("\n", Sensors.Select(s => ListLine(s) + "\t" + s.Level.ToString("0.00", CultureInfo.InvariantCulture) + " dBm"));
                     case "quit": Stop(); return "bye";
-                    default: return "commands: level SERIAL|all DBM, remove SERIAL, add SPEC, list, quit";
+                    default: return "commands: level SERIAL|all DBM, remove SERIAL, add SPEC, list, flash SERIAL BASE N [FILE], quit";
                 }
             }
             catch (Exception e)
@@ -139,6 +150,9 @@ namespace SensorStandIn
 
         string ListLine(Sensor s)
         {
+            // A sensor in its loader: kind "upgrade" and the port's device name as the program looks for it.
+            if (s.InLoader)
+                return string.Join("\t", "upgrade", s.Model, s.Serial, s.Firmware, vid, s.Pid, s.Endpoint, "Rendalor Sensor Upgrade Driver");
             return string.Join("\t", s.Kind, s.Model, s.Serial, s.Firmware, vid, s.Pid, s.Endpoint);
         }
 

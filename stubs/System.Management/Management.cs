@@ -1,6 +1,7 @@
 // Stand-in for System.Management (WMI) on Mono: only what the program calls. The serial-port query
 // and the device watcher answer from the sensor stand-in's list file (env SENSOR_STANDIN_LIST,
-// default /tmp/sensor-standin.list; TAB separated: kind model serial firmware vid pid endpoint).
+// default /tmp/sensor-standin.list; TAB separated: kind model serial firmware vid pid endpoint
+// [name]; kind "upgrade" is a serial sensor in its loader, whose port shows the given name).
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +53,8 @@ namespace System.Management
         }
     }
 
-    /// <summary>Any query gets the serial sensors of the list file as Win32_PnPEntity objects.</summary>
+    /// <summary>Any query gets the serial sensors of the list file as Win32_PnPEntity objects; one in
+    /// its loader has no sensor product ID and is named "&lt;name&gt; (&lt;port&gt;)".</summary>
     public class ManagementObjectSearcher
     {
         public ManagementObjectSearcher(string scope, string queryString)
@@ -65,11 +67,12 @@ namespace System.Management
             foreach (string line in StandInList.Lines())
             {
                 string[] f = line.TrimEnd('\r').Split('\t');
-                if (f.Length < 7 || f[0] != "serial")
+                bool loader = f.Length >= 8 && f[0] == "upgrade";
+                if (f.Length < 7 || (f[0] != "serial" && !loader))
                     continue;
                 ManagementObject o = new ManagementObject();
-                o["PNPDeviceID"] = @"USB\" + f[4] + "&" + f[5] + @"\" + f[2];
-                o["Name"] = "USB Serial Port (" + f[6] + ")";
+                o["PNPDeviceID"] = @"USB\" + f[4] + (loader ? "" : "&" + f[5]) + @"\" + f[2];
+                o["Name"] = (loader ? f[7] : "USB Serial Port") + " (" + f[6] + ")";
                 o["DeviceID"] = f[6];
                 found.Add(o);
             }
