@@ -34,39 +34,47 @@ namespace USBPowerMeter
                     dialogStatus = this.GetRecallPathName("Select a .bin file of " + model, "(Firmware Files)(" + model + ".bin)|*.bin", out fileName);
 
                 if (dialogStatus == true)
-                {
-                    if (model == "MA24106A" || model == "NI USB-5680")
-                    {
-                        // Names are compared exactly and case-sensitively, so "ma24106a.hex" is
-                        // rejected. NI USB-5680 also accepts the versioned MA24106A file.
-                        if (fileName == model + ".hex" || fileName == "MA24106A-v1.02.hex")
-                            status = true;
-                    }
-                    else if (model == "MA24104A")
-                    {
-                        if (fileName == model + ".hex" || fileName == "MA24104A-v1.01.hex")
-                            status = true;
-                    }
-                    else if (model == "MA24103A" 
-                        || model == "MA24105A" 
-                        || model == "MA24108A" 
-                        || model == "MA24118A" 
-                        || model == "MA24126A" || model == "NI USB-5681")
-                    {
-                        // Accepted names are the model plus ".bin" or plus "v2.1.bin", for example
-                        // "MA24108Av2.1.bin".
-                        if (fileName == model + ".bin" || fileName == model + "v2.1.bin")
-                            status = true;
-                    }
-                    else
-                        status = false;
-                }
+                    status = FileNameFits(model, fileName);
             }
             catch (Exception e)
             {
                 // The exception text is shown and status stays false.
                 ShowUnsuccesfullRecall("Recall Unsuccessful." + e);
             }
+            return status;
+        }
+
+        /// <summary>
+        /// The file-name rule: whether the bare name of the picked file is a firmware file of the model.
+        /// </summary>
+        internal static bool FileNameFits(string model, string fileName)
+        {
+            bool status = false;
+            if (model == "MA24106A" || model == "NI USB-5680")
+            {
+                // Names are compared exactly and case-sensitively, so "ma24106a.hex" is
+                // rejected. NI USB-5680 also accepts the versioned MA24106A file.
+                if (fileName == model + ".hex" || fileName == "MA24106A-v1.02.hex")
+                    status = true;
+            }
+            else if (model == "MA24104A")
+            {
+                if (fileName == model + ".hex" || fileName == "MA24104A-v1.01.hex")
+                    status = true;
+            }
+            else if (model == "MA24103A" 
+                || model == "MA24105A" 
+                || model == "MA24108A" 
+                || model == "MA24118A" 
+                || model == "MA24126A" || model == "NI USB-5681")
+            {
+                // Accepted names are the model plus ".bin" or plus "v2.1.bin", for example
+                // "MA24108Av2.1.bin".
+                if (fileName == model + ".bin" || fileName == model + "v2.1.bin")
+                    status = true;
+            }
+            else
+                status = false;
             return status;
         }
 
