@@ -425,4 +425,20 @@ public class GraphAndPanelTests
             Assert.Equal(new[] { Display.ASSIGN_DISPLAY_1, Display.ASSIGN_DISPLAY_2, Display.ASSIGN_INTERNAL_GRAPH }, assigned);
         }
     }
+
+    /// <summary>
+    /// A sensor thread's WAIT shows the progress dialog over the main window and its DONE ends it;
+    /// the main window must be usable again (under Mono a hidden modal dialog leaves it disabled).
+    /// </summary>
+    [Fact]
+    public void ProgressDialogEndedByDoneLeavesTheMainWindowEnabled()
+    {
+        using (MainForm form = NewMainForm())
+        {
+            form.BeginInvoke((Action)(() => Call(form, "UpdateMainForm", "DONE", "")));
+            Call(form, "UpdateMainForm", "WAIT", "");
+            Application.DoEvents();
+            Assert.True(form.Enabled);
+        }
+    }
 }

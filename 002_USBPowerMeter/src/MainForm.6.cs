@@ -63,12 +63,13 @@ namespace USBPowerMeter
                           case "WAIT":
                               frmProgressBar.StartPosition = FormStartPosition.CenterScreen;
                               // ShowDialog blocks this UI message until the dialog closes. DONE
-                              // hides it, which lets ShowDialog return, and then reloads the
-                              // default settings.
+                              // ends it through its DialogResult (a hidden modal dialog leaves its
+                              // owner disabled under Mono), which lets ShowDialog return, and then
+                              // reloads the default settings.
                               frmProgressBar.ShowDialog();
                               break;
                           case "DONE":
-                              frmProgressBar.Hide();
+                              frmProgressBar.DialogResult = DialogResult.Cancel;
                               LoadDefaultSettings();                              
                               break;
                           case "DISABLE_APPLY":
