@@ -257,7 +257,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblZero.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblZero.Location = new System.Drawing.Point(975, 379);
             this.lblZero.MaximumSize = new System.Drawing.Size(71, 20);
-            this.lblZero.MinimumSize = new System.Drawing.Size(71, 13);
+            this.lblZero.MinimumSize = new System.Drawing.Size(71, 17);
             this.lblZero.Name = "lblZero";
             this.lblZero.Size = new System.Drawing.Size(71, 15);
             this.lblZero.TabIndex = 30;
@@ -275,7 +275,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblLogging.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblLogging.Location = new System.Drawing.Point(1, 379);
             this.lblLogging.MaximumSize = new System.Drawing.Size(79, 20);
-            this.lblLogging.MinimumSize = new System.Drawing.Size(79, 13);
+            this.lblLogging.MinimumSize = new System.Drawing.Size(79, 17);
             this.lblLogging.Name = "lblLogging";
             this.lblLogging.Size = new System.Drawing.Size(79, 15);
             this.lblLogging.TabIndex = 32;
@@ -289,7 +289,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblOffset.Dock = System.Windows.Forms.DockStyle.Right;
             this.lblOffset.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblOffset.Location = new System.Drawing.Point(976, 0);
-            this.lblOffset.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblOffset.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblOffset.MinimumSize = new System.Drawing.Size(50, 15);
             this.lblOffset.Name = "lblOffset";
             this.lblOffset.Size = new System.Drawing.Size(70, 15);
@@ -306,7 +306,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblComPort.Dock = System.Windows.Forms.DockStyle.Left;
             this.lblComPort.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblComPort.Location = new System.Drawing.Point(0, 0);
-            this.lblComPort.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblComPort.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblComPort.MinimumSize = new System.Drawing.Size(61, 15);
             this.lblComPort.Name = "lblComPort";
             this.lblComPort.Size = new System.Drawing.Size(61, 15);
@@ -322,7 +322,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblFrequency.Dock = System.Windows.Forms.DockStyle.Right;
             this.lblFrequency.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblFrequency.Location = new System.Drawing.Point(906, 0);
-            this.lblFrequency.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblFrequency.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblFrequency.MinimumSize = new System.Drawing.Size(50, 15);
             this.lblFrequency.Name = "lblFrequency";
             this.lblFrequency.Size = new System.Drawing.Size(70, 15);
@@ -338,7 +338,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblSensorModel.Dock = System.Windows.Forms.DockStyle.Left;
             this.lblSensorModel.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblSensorModel.Location = new System.Drawing.Point(61, 0);
-            this.lblSensorModel.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblSensorModel.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblSensorModel.MinimumSize = new System.Drawing.Size(70, 15);
             this.lblSensorModel.Name = "lblSensorModel";
             this.lblSensorModel.Size = new System.Drawing.Size(70, 15);
@@ -354,7 +354,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblAverages.Dock = System.Windows.Forms.DockStyle.Right;
             this.lblAverages.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblAverages.Location = new System.Drawing.Point(836, 0);
-            this.lblAverages.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblAverages.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblAverages.MinimumSize = new System.Drawing.Size(62, 15);
             this.lblAverages.Name = "lblAverages";
             this.lblAverages.Size = new System.Drawing.Size(70, 15);
@@ -370,7 +370,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblSerialNumber.Dock = System.Windows.Forms.DockStyle.Left;
             this.lblSerialNumber.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblSerialNumber.Location = new System.Drawing.Point(131, 0);
-            this.lblSerialNumber.MaximumSize = new System.Drawing.Size(200, 15);
+            this.lblSerialNumber.MaximumSize = new System.Drawing.Size(200, 17);
             this.lblSerialNumber.MinimumSize = new System.Drawing.Size(58, 15);
             this.lblSerialNumber.Name = "lblSerialNumber";
             this.lblSerialNumber.Size = new System.Drawing.Size(70, 15);
@@ -403,7 +403,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblEnhMod.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblEnhMod.Location = new System.Drawing.Point(81, 379);
             this.lblEnhMod.MaximumSize = new System.Drawing.Size(79, 20);
-            this.lblEnhMod.MinimumSize = new System.Drawing.Size(79, 13);
+            this.lblEnhMod.MinimumSize = new System.Drawing.Size(79, 17);
             this.lblEnhMod.Name = "lblEnhMod";
             this.lblEnhMod.Size = new System.Drawing.Size(79, 15);
             this.lblEnhMod.TabIndex = 34;
@@ -420,7 +420,7 @@ namespace DigitalDisplay.Windows.Forms
             this.lblStepDetect.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblStepDetect.Location = new System.Drawing.Point(160, 379);
             this.lblStepDetect.MaximumSize = new System.Drawing.Size(79, 20);
-            this.lblStepDetect.MinimumSize = new System.Drawing.Size(79, 15);
+            this.lblStepDetect.MinimumSize = new System.Drawing.Size(79, 17);
             this.lblStepDetect.Name = "lblStepDetect";
             this.lblStepDetect.Size = new System.Drawing.Size(79, 15);
             this.lblStepDetect.TabIndex = 35;
