@@ -4,7 +4,7 @@ using SensorStandIn;
 using Xunit;
 
 /// <summary>
-/// One sensor stand-in for the whole test run (its GS server can start once per process), playing
+/// One sensor stand-in for the whole test run, playing
 /// one sensor of each kind; its list file is the one the WMI and USB driver stand-ins read.
 /// </summary>
 public class StandInFixture : IDisposable

@@ -23,8 +23,9 @@ public static class GsScpiServer
     const double DefaultLevel = -20.0;
 
     /// <summary>Starts listening (throws at once if the port cannot be bound) and serves
-    /// connections one per background thread; several connections may come and go.</summary>
-    public static void Start(IPAddress address, int port, string model, string serial, string firmware)
+    /// connections one per background thread; several connections may come and go. Stopping the
+    /// returned listener ends the accepting.</summary>
+    public static TcpListener Start(IPAddress address, int port, string model, string serial, string firmware)
     {
         var sensor = new Sensor(Clean(model), Clean(serial), Clean(firmware));
         var listener = new TcpListener(address, port);
@@ -32,6 +33,7 @@ public static class GsScpiServer
         listener.Start();
         Run("GS accept " + port, () => AcceptLoop(listener, sensor));
         Run("GS warm-up " + port, () => WarmUp(address, port));
+        return listener;
     }
 
     /// <summary>Sets the signal level (dBm) seen by the sensor with this serial number.</summary>
@@ -53,6 +55,7 @@ public static class GsScpiServer
             TcpClient client;
             try { client = listener.AcceptTcpClient(); }
             catch (ObjectDisposedException) { return; }
+            catch (InvalidOperationException) { return; }
             catch (SocketException) { Thread.Sleep(50); continue; }
             Run("GS connection", () => Serve(client, sensor));
         }

@@ -29,7 +29,7 @@ namespace SensorStandIn
             { "FREQ", "1" }, { "AVGCNT", "1" }, { "AVGTYP", "0" }, { "AUTOAVG", "0" }, { "AUTOAVGRES", "1" },
             { "AUTOAVGSRC", "0" }, { "SETRNG", "0" }, { "GENABLE", "0" }, { "FULLBUF", "0" },
             { "TRGSRC", "0" }, { "TRGARMTYP", "0" }, { "TRGLVL", "-20" }, { "TRGHYST", "0" }, { "TRGDLY", "0" },
-            { "TRGHOLDDLY", "0" }, { "TRGNOISE", "0" }, { "TRGEDG", "0" }, { "TRGFLEV", "0" }, { "TRGFTIM", "0" },
+            { "TRGHOLDDLY", "0" }, { "TRGNOISE", "1" }, { "TRGEDG", "0" }, { "TRGFLEV", "0" }, { "TRGFTIM", "0" },
             { "TRGHLDOFF", "0" }, { "TRGSTLDLY", "0" }, { "ENHMOD", "0" }, { "STEPDETECT", "0" },
             { "PWRMODE", "0" }, { "SPAN", "0.001" }, { "ACQMODE", "0" }, { "RES", "0" }, { "AMP", "0" },
             { "THRESHSTATE", "0" }, { "THRESH", "0" }, { "PEAKCNT", "1" },
@@ -93,7 +93,7 @@ namespace SensorStandIn
             {
                 Port = port;
                 Endpoint = "127.0.0.1:" + port;
-                GsScpiServer.Start(IPAddress.Loopback, port, Model, Serial, Firmware);
+                listener = GsScpiServer.Start(IPAddress.Loopback, port, Model, Serial, Firmware);
                 GsScpiServer.SetLevel(Serial, level);
                 return;
             }
