@@ -82,39 +82,39 @@ public class RulesTests
     [Fact]
     public void LeavingTheFrequencyOutOfRangeShowsTheRangeMessageAndPutsBackTheStoredValue()
     {
-        Qcontroller.Add(41);
+        Qcontroller.Add(51);
         using (MessageBoxes boxes = new MessageBoxes())
         using (Form host = new Form())
         {
-            SetupMenuControl panel = SingleSensorPanel(host, 41, boxes);
+            SetupMenuControl panel = SingleSensorPanel(host, 51, boxes);
             panel.CalFrequency = 10;
             LeaveField(host, "tbxFrequency");
             Assert.Equal(new[] { "Field Error" }, boxes.Captions);
             Assert.Equal(1, panel.CalFrequency);
-            Assert.Null(Qcontroller.DequeueFromMain(41));
+            Assert.Null(Qcontroller.DequeueFromMain(51));
         }
-        Qcontroller.Remove(41);
+        Qcontroller.Remove(51);
     }
 
     [Fact]
     public void AFrequencyAcceptedOnLeavingTheFieldIsQueuedForItsSensorOnly()
     {
-        Qcontroller.Add(42);
-        Qcontroller.Add(43);
+        Qcontroller.Add(52);
+        Qcontroller.Add(53);
         using (MessageBoxes boxes = new MessageBoxes())
         using (Form host = new Form())
         {
-            SetupMenuControl panel = SingleSensorPanel(host, 43, boxes);
+            SetupMenuControl panel = SingleSensorPanel(host, 53, boxes);
             panel.CalFrequency = 2.5;
             LeaveField(host, "tbxFrequency");
             Assert.Empty(boxes.Captions);
-            MainForm.cmdParam sent = (MainForm.cmdParam)Qcontroller.DequeueFromMain(43);
+            MainForm.cmdParam sent = (MainForm.cmdParam)Qcontroller.DequeueFromMain(53);
             Assert.Equal((uint)sensorCommand.SET_FREQUENCY_AND_UPDATE, sent.cmdCode);
             Assert.Equal(2.5, sent.doubleParam);
-            Assert.Null(Qcontroller.DequeueFromMain(42));
+            Assert.Null(Qcontroller.DequeueFromMain(52));
         }
-        Qcontroller.Remove(42);
-        Qcontroller.Remove(43);
+        Qcontroller.Remove(52);
+        Qcontroller.Remove(53);
     }
 
     [Fact]
