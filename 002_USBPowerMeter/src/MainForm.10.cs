@@ -682,8 +682,8 @@ namespace USBPowerMeter
                             }
                             else
                             {
-                               MessageBox.Show(this, "Setup not found!");
                                UpdateMainForm("DONE", "");
+                               BeginInvoke((MethodInvoker)delegate { MessageBox.Show(this, "Setup not found!"); });
                             }
                         }
                         

@@ -727,8 +727,8 @@ namespace USBPowerMeter {
                                     
                                 }
                                 else {
-                                    MessageBox.Show(this, "Setup not found!");
                                     UpdateMainForm("DONE", "");
+                                    BeginInvoke((MethodInvoker)delegate { MessageBox.Show(this, "Setup not found!"); });
                                 }
                             }
                             else if (cmd.cmdCode == 39u) {

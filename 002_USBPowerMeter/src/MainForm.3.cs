@@ -710,8 +710,8 @@ namespace USBPowerMeter
                             }
                             else
                             {
-                                MessageBox.Show(this, "Setup not found!");
                                 UpdateMainForm("DONE", "");
+                                BeginInvoke((MethodInvoker)delegate { MessageBox.Show(this, "Setup not found!"); });
                             }
                         }
                             //Save setup to memory

@@ -996,10 +996,9 @@ namespace USBPowerMeter
                 SendCommand("GATEVALUES?");
 
                 int timeloop;
-                // About 100 ms of UI-pumping wait before reading the reply.
+                // About 100 ms of wait before reading the reply.
                 for (timeloop = 0; timeloop < 10; timeloop++)
                 {
-                    Application.DoEvents();
                     Thread.Sleep(10);
                 }
 
@@ -1053,11 +1052,10 @@ namespace USBPowerMeter
                 commControl.DiscardOutBuffer();
 
                 // Keeps at least 46 ms between consecutive PWR? queries, measured from the end of
-                // the previous successful read. DoEvents keeps the UI responsive while waiting.
+                // the previous successful read.
                 while ((DateTime.Now - lastpower).TotalMilliseconds < 46)
                 {
                     System.Threading.Thread.Sleep(1);
-                    Application.DoEvents();
                 }
 
 
@@ -1168,10 +1166,9 @@ namespace USBPowerMeter
                 SendCommand("RDBUF");
 
                 int timeloop;
-                // About 80 ms of UI-pumping wait before reading the buffer.
+                // About 80 ms of wait before reading the buffer.
                 for (timeloop = 0; timeloop < 8; timeloop++)
                 {
-                    Application.DoEvents();
                     Thread.Sleep(10);
                 }
 

@@ -805,11 +805,9 @@ namespace USBPowerMeter
             string sForwardPower = String.Empty;
             string sReversePower = String.Empty;
             SendCommand("PWR?");
-            // Waits about 70 ms for the PWR? reply while still pumping UI messages, so the form
-            // stays responsive during polling.
+            // Waits about 70 ms for the PWR? reply.
             for (int i = 0; i < 7; i++)
             {
-                Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
             sForwardPower = serialPortControl.ReadLine();

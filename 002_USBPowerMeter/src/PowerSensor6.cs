@@ -462,10 +462,9 @@ namespace USBPowerMeter
                 SendCommand("PWR?");
                 if (MainForm.IsRendalorDeviceConnected)
                 {
-                    // Waits about 70 ms while keeping the UI message loop running.
+                    // Waits about 70 ms.
                     for (i = 0; i < 7; i++)
                     {
-                        Application.DoEvents();
                         Thread.Sleep(10);
                     }
                 }
@@ -480,7 +479,6 @@ namespace USBPowerMeter
                     {
                         for (j = 0; j < 7; j++)
                         {
-                            Application.DoEvents();
                             Thread.Sleep(10);
                         }
                     }
