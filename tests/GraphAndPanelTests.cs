@@ -62,13 +62,20 @@ public class GraphAndPanelTests
     /// </summary>
     static MainForm NewMainForm(string model = "MA24118A", string serial = "SN1001")
     {
+        MainForm form = ShownWithoutDiscovery();
+        Call(form, "AddNodeToTreeList", "thread" + Id, model, serial, "port", "1.2.3");
+        Queued();
+        return form;
+    }
+
+    /// <summary>The main window shown without its start-up scan, socket poll and device watcher.</summary>
+    internal static MainForm ShownWithoutDiscovery()
+    {
         var form = new MainForm(new PowerMeterTraits());
         ((System.Timers.Timer)Get(form, "socketPollTimer")).Enabled = false;
         ((System.Management.ManagementEventWatcher)Get(form, "watcher")).Stop();
         form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "Form1_Load");
         form.Show();
-        Call(form, "AddNodeToTreeList", "thread" + Id, model, serial, "port", "1.2.3");
-        Queued();
         return form;
     }
 

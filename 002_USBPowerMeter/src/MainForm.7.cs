@@ -537,6 +537,10 @@ namespace USBPowerMeter
             {
                 foreach (string port in portKeys)
                 {
+                    // A port that already has a worker is left out, as its refused open does on
+                    // Windows (a tty in use opens again under Mono).
+                    if (OpenPortList.ContainsKey(port))
+                        continue;
                     try
                     {
                         // Each port is opened and closed as a probe. A port that fails is dropped
