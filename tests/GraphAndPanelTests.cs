@@ -326,9 +326,11 @@ public class GraphAndPanelTests
             var scale = (ToolStripComboBox)Get(form, "cmbScale");
             var max = (ToolStripTextBox)Get(form, "txtMaxYaxis");
             var min = (ToolStripTextBox)Get(form, "txtMinYAxis");
-            scale.SelectedItem = "Auto";
-            Assert.Equal(AxisMode.AutoScaleExact, yAxis.Mode);
+            // The scale box starts on Auto, as the Y axis auto-scales, with the Y boxes locked.
+            Assert.Equal("Auto", scale.Text);
+            Assert.Equal(AxisMode.AutoScaleLoose, yAxis.Mode);
             Assert.Equal("Auto", max.Text);
+            Assert.False(max.Enabled);
             scale.SelectedItem = "Manual";
             Assert.Equal(AxisMode.Fixed, yAxis.Mode);
             Assert.Equal(yAxis.Range.Maximum.ToString("0.00"), max.Text);
@@ -375,7 +377,7 @@ public class GraphAndPanelTests
     }
 
     [Fact]
-    public void SavedGraphHoldsThePlottedReadings()
+    public void SavedGraphOverAnExistingFileHoldsTheHeaderAndThePlottedReadings()
     {
         string csv = Path.GetTempFileName();
         try
@@ -387,8 +389,9 @@ public class GraphAndPanelTests
                     form.dt2 = DateTime.Now.AddSeconds(-6);
                     Call(form, "UpdateInternalGraph", new MainForm.graphDisplayInfo { mode = 0, stringParam = (-10 - i).ToString(CultureInfo.InvariantCulture), GatePower = "" });
                 }
+                // The file exists already: Save graph replaces it once the overwrite is confirmed.
+                File.WriteAllText(csv, "old\n");
                 typeof(MainForm).GetField("csvFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, csv);
-                File.Delete(csv);
                 form.WriteXYData(form.YCord, form.XCord);
                 Application.DoEvents();
             }
@@ -430,6 +433,24 @@ public class GraphAndPanelTests
                 assigned.Add(Queued().Last().cmdCode);
             }
             Assert.Equal(new[] { Display.ASSIGN_DISPLAY_1, Display.ASSIGN_DISPLAY_2, Display.ASSIGN_INTERNAL_GRAPH }, assigned);
+            // The bottom display, which starts collapsed, is shown for the sensor assigned to it.
+            Assert.False(((SplitContainer)Get(form, "splitContPowerDisplay")).Panel2Collapsed);
+        }
+    }
+
+    /// <summary>
+    /// The sensor's model decides the firmware upgrade item: off for an MA24105A, on again for an
+    /// MA24106A selected after it.
+    /// </summary>
+    [Fact]
+    public void FirmwareUpgradeIsOfferedForAnMA24106AThatFollowsAnMA24105A()
+    {
+        using (MainForm form = NewMainForm("MA24105A", "SN1002"))
+        {
+            var item = (ToolStripMenuItem)Get(form, "firmwareUpgradeToolStripMenuItem");
+            Assert.False(item.Enabled);
+            Call(form, "CustomizeGUIMainForm", "MA24106A");   // as when the MA24106A is the one selected
+            Assert.True(item.Enabled);
         }
     }
 

@@ -118,7 +118,7 @@ public class RulesTests
     }
 
     [Fact]
-    public void ASettingReportedByAnUnselectedSensorIsKeptForItAndIsActiveOnceItIsSelected()
+    public void ASettingReportedByASensorIsKeptForItAndIsActiveWhileItIsSelected()
     {
         SettingsStorage.Add("SN-A");
         SettingsStorage.UpdateIdentity("SN-A");
@@ -137,6 +137,10 @@ public class RulesTests
         SettingsStorage.UpdateIdentity("SN-A");
         SettingsStorage.Load("SN-A");
         Assert.Equal(3, MainForm.ActiveSensorSettings.frequency);
+
+        // A report from the selected sensor lands in its active settings (Step detect's tick).
+        SettingsStorage.UpdateMyNewSetting(new MainForm.cmdParam { cmdCode = (uint)MainForm.COMMAND.STEPDETECT, integerParam = 0 }, "SN-A");
+        Assert.Equal(0, MainForm.ActiveSensorSettings.stepDetect);
         SettingsStorage.Remove("SN-A");
         SettingsStorage.Remove("SN-B");
     }
@@ -148,7 +152,7 @@ public class RulesTests
         SetupMenuControl saved = new SetupMenuControl();
         saved.CalFrequency = 2.5;
         saved.AverageCount = 16;
-        saved.FixedOffset = 3;
+        saved.FixedOffset = 2.5;
         saved.DutyCycle = 50;
         saved.ArrowUnits = 1;
         saved.ArrowThreshold = 12.5;
@@ -158,7 +162,7 @@ public class RulesTests
         loaded.UpdateSavedSettings(loaded.DeserializeSettings(file));
         Assert.Equal(2.5, loaded.CalFrequency);
         Assert.Equal(16, loaded.AverageCount);
-        Assert.Equal(3, loaded.FixedOffset);
+        Assert.Equal(2.5, loaded.FixedOffset);
         Assert.Equal(50, loaded.DutyCycle);
         Assert.Equal(1, loaded.ArrowUnits);
         Assert.Equal(12.5, loaded.ArrowThreshold);

@@ -223,18 +223,16 @@ public class SetupTriggerModeTests : IDisposable
     {
         string list = Path.GetTempFileName(), results = Path.GetTempFileName();
         File.WriteAllText(list, "freq,aperture,averages\n1.0,10,4\n6.0,20,16\n");
-        MainForm main = new MainForm(new PowerMeterTraits());
-        Field<System.Management.ManagementEventWatcher>(main, "watcher").Stop();   // no sensor detection here
-        Field<System.Timers.Timer>(main, "socketPollTimer").Enabled = false;
+        MainForm main = GraphAndPanelTests.ShownWithoutDiscovery();
         PowerSensor18Usb sensor = OpenUsb();
         try
         {
             SetupMenuControl setup = Field<SetupMenuControl>(main, "ctrlSetupMenu");
             setup.UpdateSensorID(Id);
-            setup.cmbListTriggerEdge.SelectedIndex = 0;
             setup.ListFileName = list;
             Click(setup, "btnLoadList_Click");
             Assert.Equal("OK", SendQueued(sensor).Last());   // LOADLIST, the blocks, READY
+            Assert.Equal("0", Stored("TRGEDG?"));   // the list's trigger edge as the panel starts: Rising
             Click(setup, "btnListStart_Click");
             Assert.Equal(new[] { "OK" }, SendQueued(sensor));
             string measured = sensor.ReceiveReply();   // the results come unasked once the list has run

@@ -849,6 +849,8 @@ namespace USBPowerMeter
 
                     channelMonitorStripMenuItem.Enabled = false;
 
+                    firmwareUpgradeToolStripMenuItem.Enabled = true;
+
                     break;
                 case "MA24104A":
                    
@@ -881,6 +883,8 @@ namespace USBPowerMeter
                     powerHunterStripMenuItem.Enabled = false;
 
                     channelMonitorStripMenuItem.Enabled = false;
+
+                    firmwareUpgradeToolStripMenuItem.Enabled = true;
                     
                     break;
                 // The MA24103A model also records itself in the static SensorModel, which the

@@ -999,20 +999,14 @@ namespace USBPowerMeter
                 {
                     double[] yarray = (double[])Y;
                     double[] xarray = (double[])X;
-                    // Existence is checked before the writer opens the file. The header rows are
-                    // written only when the file did not exist beforehand.
-                    bool fileExists = File.Exists(csvFilePath);
-                    // Append is false, so any existing content is replaced.
+                    // Append is false, so any existing content is replaced, header rows included.
                     using (StreamWriter file = new StreamWriter(csvFilePath, false))
                     {
-                        if (fileExists == false)
-                        {
-                            file.WriteLine(String.Format("{0},{1}", "Model", SensorFamily));
-                            file.WriteLine(String.Format("{0},{1}", "Serial Number", SerialNumber));
-                            file.WriteLine(String.Format("{0},{1}", "Frequency (GHz)", ActiveSensorSettings.frequency.ToString()));
-                            file.WriteLine(String.Format("{0},{1}", "Offset (db)", ActiveSensorSettings.offset.ToString()));
-                            file.WriteLine(String.Format("{0},{1}", "Time", "Power"));
-                        }
+                        file.WriteLine(String.Format("{0},{1}", "Model", SensorFamily));
+                        file.WriteLine(String.Format("{0},{1}", "Serial Number", SerialNumber));
+                        file.WriteLine(String.Format("{0},{1}", "Frequency (GHz)", ActiveSensorSettings.frequency.ToString()));
+                        file.WriteLine(String.Format("{0},{1}", "Offset (db)", ActiveSensorSettings.offset.ToString()));
+                        file.WriteLine(String.Format("{0},{1}", "Time", "Power"));
 
                         for (int i = 0; i < yarray.Length; i++)
                         {

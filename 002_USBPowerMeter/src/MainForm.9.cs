@@ -328,6 +328,8 @@ namespace USBPowerMeter
             // gives 7. int.Parse throws if the rest of the name is not a whole number.
             int selectedSensorID = int.Parse(nodeKey.Substring(prefix.Length));
 
+            // The bottom display's panel starts collapsed (InitializeComponent).
+            splitContPowerDisplay.Panel2Collapsed = false;
             Display.IssueDisplayOwnershipSwitchRequest(selectedSensorID, ownershipVec);
         }
 

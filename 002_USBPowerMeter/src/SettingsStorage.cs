@@ -515,6 +515,9 @@ namespace USBPowerMeter
                     case (uint)MainForm.COMMAND.ENHMOD:
                         MainForm.ActiveSensorSettings.enhMod = (int)myParam.integerParam;
                         break;
+                    case (uint)MainForm.COMMAND.STEPDETECT:
+                        MainForm.ActiveSensorSettings.stepDetect = (int)myParam.integerParam;
+                        break;
                     case (uint)MainForm.COMMAND.POWERMODE:
                         // In CR mode, power mode reports are ignored for the selected sensor.
                         if (MainForm.ActiveSensorSettings.mode != (short)MainForm.MODE.MEASURE_CR)

@@ -73,6 +73,8 @@ namespace USBPowerMeter
         private void SetupMenuControl_Load(object sender, EventArgs e)
         {
             GeneralSettingMenuMode();
+            // Rising, as the trigger panel's edge box starts; Load List sends this index.
+            cmbListTriggerEdge.SelectedIndex = 0;
         }
 
         public void UpdateSensorID(int id)

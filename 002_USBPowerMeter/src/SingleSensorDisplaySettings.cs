@@ -70,11 +70,8 @@ namespace USBPowerMeter
             get;
             set;
         }
-        /// <summary>
-        /// Offset is an int here, although ActiveSettings.offset is a double.
-        /// </summary>
         [DataMemberAttribute]
-        public int Offset
+        public double Offset
         {
             get;
             set;

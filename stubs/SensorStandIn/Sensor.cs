@@ -36,7 +36,8 @@ namespace SensorStandIn
             { "FORWARD", "1" }, { "REVERSE", "1" }, { "VIDEOBW", "2" }, { "CCDFTHRESH", "30" }, { "CCDFPERIOD", "1" },
             { "PEPPERIOD", "1" }, { "BURSTWIDTH", "1" }, { "BURSTPERIOD", "10" }, { "MODTYPE", "0" },
             { "FIXOFF", "0" }, { "TIMEOUT", "10" }, { "CHUNIT", "0" },
-            { "INTERNAL_TRIGGER_SAMPLES", "64,64" }, { "EXTERNAL_TRIGGER_SAMPLES", "32,32" },
+            // Samples a second: 131027 is the program's own default sample time, 7.632 us.
+            { "INTERNAL_TRIGGER_SAMPLES", "131027,131027" }, { "EXTERNAL_TRIGGER_SAMPLES", "131027,131027" },
         };
         // The MA24240A's aperture is whole milliseconds (the setup panel rounds it to one before
         // its range check), so its default is 1 ms, not 0.01.
