@@ -66,10 +66,10 @@ namespace PowerXpert
 
             for (int count = 0; count < 8; count++)
             {
-                // This collapses the nested second pane and fixes the splitter position for every
-                // arrow panel, and it hides the VSWR checkbox.
+                // This collapses the nested second pane and splits every arrow panel in half between
+                // forward and reverse, and it hides the VSWR checkbox.
                 ctrlArrowArray[count].arrowSplitContainerNested.Panel2Collapsed = true;
-                ctrlArrowArray[count].arrowSplitContainer.SplitterDistance = 183;
+                ctrlArrowArray[count].arrowSplitContainer.SplitterDistance = ctrlArrowArray[count].arrowSplitContainer.Width / 2;
                 ctrlArrowArray[count].chkDisplayVSWR.Visible = false;
             }
         }
