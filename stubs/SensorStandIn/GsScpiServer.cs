@@ -50,14 +50,20 @@ public static class GsScpiServer
 
     static void AcceptLoop(TcpListener listener, Sensor sensor)
     {
+        var clients = new List<TcpClient>();
         while (true)
         {
             TcpClient client;
             try { client = listener.AcceptTcpClient(); }
-            catch (ObjectDisposedException) { return; }
-            catch (InvalidOperationException) { return; }
-            catch (SocketException) { Thread.Sleep(50); continue; }
-            Run("GS connection", () => Serve(client, sensor));
+            catch (SocketException) when (listener.Server.IsBound) { Thread.Sleep(50); continue; }
+            catch (Exception)
+            {
+                // The listener was stopped: the sensor is unplugged, so its connections end too.
+                lock (clients) clients.ForEach(c => c.Close());
+                return;
+            }
+            lock (clients) clients.Add(client);
+            Run("GS connection", () => { Serve(client, sensor); lock (clients) clients.Remove(client); });
         }
     }
 
