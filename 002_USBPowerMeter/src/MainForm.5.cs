@@ -300,6 +300,14 @@ public partial class MainForm : Form
 
                     if (ctrlTriggerMenu.TrigSource != ctrlTriggerMenu.CONTINUOUS_TRG)
                     {
+                        // setScopeMode stopped the sensor (arm type 3): it is armed again as the
+                        // trigger panel says, or no scope trace comes.
+                        if (ctrlSetupMenu.Mode == ctrlSetupMenu.SCOPE_MODE)
+                        {
+                            p.cmdCode = 20;
+                            p.integerParam = ctrlTriggerMenu.TrigArmType;
+                            Qcontroller.EnqueueToSensor(ctrlSetupMenu.currentSensorID, p);
+                        }
                         UpdateMainForm("ARM", this.selectedSerialNo);
                     }
                     else
