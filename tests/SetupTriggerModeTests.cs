@@ -254,6 +254,38 @@ public class SetupTriggerModeTests : IDisposable
         }
     }
 
+    /// <summary>
+    /// Scope mode stops the sensor (arm type 3) while it is set up; with a triggered source it is
+    /// armed again as the trigger panel says, or no scope buffer comes.
+    /// </summary>
+    [Fact]
+    public void ScopeModeWithAnInternalTriggerLeavesTheSensorArmedAsThePanelSays()
+    {
+        MainForm main = GraphAndPanelTests.ShownWithoutDiscovery();
+        PowerSensor18Usb sensor = OpenUsb();
+        try
+        {
+            main.selectedNodeID = Id;   // the setup panel commands only the selected sensor
+            SetupMenuControl setup = Field<SetupMenuControl>(main, "ctrlSetupMenu");
+            TriggerMenuControl trigger = Field<TriggerMenuControl>(main, "ctrlTriggerMenu");
+            setup.UpdateSensorName("MA24218A");
+            setup.UpdateSensorID(Id);
+            trigger.UpdateSensorName("MA24218A");
+            trigger.TrigSource = trigger.INTERNAL_TRG;
+            trigger.TrigArmType = trigger.ARM_AUTO;
+            setup.setScopeMode();
+            SendQueued(sensor);
+            Assert.Equal("2", Stored("CHMOD?"));
+            Assert.Equal("1", Stored("TRGSRC?"));
+            Assert.Equal(trigger.ARM_AUTO.ToString(), Stored("TRGARMTYP?"));
+        }
+        finally
+        {
+            sensor.SerialConnectionClose();
+            main.Dispose();
+        }
+    }
+
     static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
