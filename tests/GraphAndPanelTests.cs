@@ -32,12 +32,12 @@ public class GraphAndPanelTests
         Qcontroller.Add(Id);
     }
 
-    static object Get(object o, string name)
+    internal static object Get(object o, string name)
     {
         return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     }
 
-    static object Call(object o, string name, params object[] args)
+    internal static object Call(object o, string name, params object[] args)
     {
         return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using USBPowerMeter;
 using Xunit;
@@ -66,10 +65,9 @@ public class MainFormStartTests
         {
             using (MainForm form = GraphAndPanelTests.ShownWithoutDiscovery())
             {
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-                var open = (SortedList<string, string>)typeof(MainForm).GetField("OpenPortList", flags).GetValue(form);
+                var open = (SortedList<string, string>)GraphAndPanelTests.Get(form, "OpenPortList");
                 open.Add(Path.Combine(dir, "standin-COM-SN5001"), "PID_FFCB");
-                typeof(MainForm).GetMethod("CheckForNewSensors", flags).Invoke(form, null);
+                GraphAndPanelTests.Call(form, "CheckForNewSensors");
                 Assert.Equal(new[] { "SN5001", "SN5002" }, open.Keys.Select(p => p.Substring(p.Length - 6)));
                 TreeView tree = (TreeView)form.Controls.Find("falconTreeView1", true)[0];
                 for (int i = 0; i < 300 && tree.Nodes.Count == 0; i++)
