@@ -1120,7 +1120,8 @@ namespace SolvaRel
                 // lastError is cleared only here, when the status register shows errors. A clean
                 // reading keeps the previous value, which STATUS? still reports.
                 lastError = 0;
-                // This reads SYST:ERR? until the device reports "no error". Each matching message
+                // This reads SYST:ERR? until the device reports "no error" or a read returns
+                // nothing. Each matching message
                 // overwrites lastError, so the last match in the queue wins. For example, "ADC
                 // overrange" followed by "Failed" leaves 0x800 (2048). Messages that match none of
                 // the texts leave lastError at 0.
@@ -1144,7 +1145,7 @@ namespace SolvaRel
                     {
                         lastError = 0x800;
                     }
-                } while (!errorMsg.ToLower().Contains("no error"));
+                } while (errorMsg != string.Empty && !errorMsg.ToLower().Contains("no error"));
                 if (lastError!=0)
                 {
                     // The "e" prefix marks the reading as taken while a known device error was
