@@ -490,15 +490,16 @@ namespace SolvaRel
         }
 
         /// <summary>
-        /// The key must already be in rememberedSettings or the Dictionary indexer throws
-        /// KeyNotFoundException. For queries that are not pre-seeded, such as CHOLD? or EAVG?, the
+        /// A key that is not yet in rememberedSettings gets the ERR reply. For queries that are
+        /// not pre-seeded, such as CHOLD? or EAVG?, the
         /// matching set command must come first. Non-"?" query keys such as RDBUF and CALDATE are
         /// read under their own names.
         /// </summary>
         private bool genericQueryHandler(string cmd, String[] args)
         {
             debugPrint("genericQueryHandler()");
-            responseQ.Enqueue(rememberedSettings[cmd]);
+            String value;
+            responseQ.Enqueue(rememberedSettings.TryGetValue(cmd, out value) ? value : Response.ERR);
             return true;
         }
 
