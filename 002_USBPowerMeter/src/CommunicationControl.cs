@@ -200,10 +200,11 @@ namespace USBPowerMeter
       }
 
       /// <summary>
-      /// A no-op for USB, because the driver keeps no buffer of its own here.
+      /// Only drops the packet text kept by BytesToRead, because the driver keeps no buffer of its own here.
       /// </summary>
       public override void DiscardInBuffer()
       {
+          firstReadFromBytesToReadCheck = String.Empty;
       }
 
       public override void DiscardOutBuffer()
@@ -325,6 +326,7 @@ namespace USBPowerMeter
 
       public override void DiscardInBuffer()
       {
+          firstReadFromBytesToReadCheck = String.Empty;
       }
 
       public override void DiscardOutBuffer()
