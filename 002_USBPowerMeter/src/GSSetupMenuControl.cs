@@ -1404,23 +1404,34 @@ namespace USBPowerMeter
                     else if (currentSensorName == "MA24510A")
                     {
                         // Invalid Frequency value check.
-                        if (startFreq < MA24510A_MIN_FREQ)
+                        if ((Math.Round(startFreq, 6) < MA24510A_MIN_FREQ) || (startFreq > MA24510A_MAX_FREQ))
                         {
-                            txtStartFreq.Text = MA24510A_MIN_FREQ.ToString();
-                        }
-                        else if (startFreq > MA24510A_MAX_FREQ)
-                        {
-                            txtStartFreq.Text = MA24510A_MAX_FREQ.ToString();
+                            MessageBox.Show("Start frequency out of range. Must be between 9kHz to 110GHz");
+                            this.StartFreqUnits = (int)MainForm.ActiveSensorSettings.startFreqUnits;
+                            this.StartFreq = MainForm.ActiveSensorSettings.startFreq;
+                            return false;
                         }
 
                         // Invalid Frequency value check.
-                        if (stopFreq < MA24510A_MIN_FREQ)
+                        if ((Math.Round(stopFreq, 6) < (MA24510A_MIN_FREQ + 0.000001)) || (stopFreq > MA24510A_MAX_FREQ))
                         {
-                            txtStopFreq.Text = MA24510A_MIN_FREQ.ToString();
+                            MessageBox.Show("Stop frequency out of range. Must be between 10kHz to 110GHz");
+                            this.StopFreqUnits = (int)MainForm.ActiveSensorSettings.stopFreqUnits;
+                            this.StopFreq = MainForm.ActiveSensorSettings.stopFreq;
+                            return false;
                         }
-                        else if (stopFreq > MA24510A_MAX_FREQ)
+
+                        // The start freq value must be lesser than Stop freq value by at least 1kHz.
+                        if (Math.Round(startFreq, 6) > (Math.Round(stopFreq, 6) - 0.000001))
                         {
-                            txtStopFreq.Text = MA24510A_MAX_FREQ.ToString();
+                            MessageBox.Show("Start - Stop frequency out of range. Start frequency must always be less than Stop frequency by at least 1 kHz");
+                            this.StartFreqUnits = (int)MainForm.ActiveSensorSettings.startFreqUnits;
+                            this.StartFreq = MainForm.ActiveSensorSettings.startFreq;
+
+                            this.StopFreqUnits = (int)MainForm.ActiveSensorSettings.stopFreqUnits;
+                            this.StopFreq = MainForm.ActiveSensorSettings.stopFreq;
+
+                            return false;
                         }
                     }
                 }
