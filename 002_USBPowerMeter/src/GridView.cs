@@ -851,8 +851,12 @@ namespace USBPowerMeter
                         }
                     }
 
-                    double freq1 = Convert.ToDouble(tempEle.freq);
-                    if (freq1 < 1.0e-4)
+                    double freq1;
+                    if (!double.TryParse(tempEle.freq, out freq1))
+                    {
+                        this.dataGridView.Rows[rowIndex].Cells[1].Value = tempEle.freq;
+                    }
+                    else if (freq1 < 1.0e-4)
                     {
                         this.dataGridView.Rows[rowIndex].Cells[1].Value = string.Format("{0:000.##E+00}", freq1);
                     }
