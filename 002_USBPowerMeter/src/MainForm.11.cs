@@ -194,7 +194,7 @@ namespace USBPowerMeter
             // Remove method
             RemoveFromTree_Common(myKey);
             // hide multi custom controls here
-            if (CurrentTraits.IsSummaryWindowSupported())
+            if (CurrentTraits.IsSummaryWindowSupported() && null != frmSummaryWindow)
                 frmSummaryWindow.ClearDisplay();
                 
         }
