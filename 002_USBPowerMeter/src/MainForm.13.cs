@@ -384,7 +384,7 @@ namespace USBPowerMeter
                 DialogResult ret = svFileDlg.ShowDialog();
 
                 // Only an OK result saves; cancelling writes nothing. Save errors on this path are
-                // swallowed without a message, unlike the default-path branch below.
+                // reported with a message, like the default-path branch below.
                 if (ret == DialogResult.OK)
                 {
                     try
@@ -400,6 +400,7 @@ namespace USBPowerMeter
                     catch (Exception)
                     {
                         //unable to save settings
+                        MessageBox.Show("Unable to save the settings.");
                     }
                 }
             }
