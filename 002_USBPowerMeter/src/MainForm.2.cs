@@ -1234,11 +1234,10 @@ namespace USBPowerMeter {
                                                         break;
                                                     }
                                                     if(PS.mode == 2) {
-                                                        // A power of exactly 0 is taken as not ready and is
-                                                        // polled again. If the sensor keeps returning 0 in
-                                                        // mode 2 and no edit starts, this loop never ends.
+                                                        // A power of exactly 0 is taken as not ready. The row
+                                                        // is left as it is and read again on the next sweep.
                                                         if(0 == power)
-                                                            continue;
+                                                            break;
                                                         grdGSGridView.UpdatePowerInChannelMonitorTable(power , gridRow);
                                                     }
                                                     break;
@@ -1543,10 +1542,11 @@ namespace USBPowerMeter {
                                         UpdateDigitalDisplay(digitalDisplay2.lblGate, "Average Power");
                                     }
                                 }
-                                // In mode 0 the reply is parsed as a plain dB number. Double.Parse
-                                // throws FormatException on any other text, and the catch below
-                                // ends the whole sensor thread, not just this reading.
-                                if ((PS.bRelative) && (PS.iUnit != 0)) {
+                                // In mode 0 a reply that reads as a measurement is parsed as a
+                                // plain dB number.
+                                if (!validPowerValue) {
+                                    // No measurement in this reply; the last reading stays on screen.
+                                } else if ((PS.bRelative) && (PS.iUnit != 0)) {
                                     // Relative mode with a linear unit shows the ratio to the
                                     // reference as a percentage. With reply -3 dB and dOffset
                                     // equal to dRelativeOffset, 100 * 10^(-0.3) gives about
