@@ -665,8 +665,7 @@ namespace USBPowerMeter
                               
                                 // The command is re-queued as a display assignment for this
                                 // sensor's ID, so a later pass can repaint that display with the
-                                // recalled values. With neither display bit set, code 40 is queued
-                                // unchanged.
+                                // recalled values. With neither display bit set, nothing is queued.
                                 if (bitString[A1Flag] == true)
                                 {
                                     cmd.cmdCode = Display.ASSIGN_DISPLAY_1;
@@ -675,7 +674,8 @@ namespace USBPowerMeter
                                 {
                                     cmd.cmdCode = Display.ASSIGN_DISPLAY_2;
                                 }
-                                Qcontroller.EnqueueToSensor(mySensor.myID, (object)cmd);
+                                if (cmd.cmdCode != 40)
+                                    Qcontroller.EnqueueToSensor(mySensor.myID, (object)cmd);
                                 UpdateMainForm("DISABLE_APPLY", "");
                                 UpdateMainForm("DONE", "");
                                 

@@ -721,7 +721,8 @@ namespace USBPowerMeter {
                                     else if (channelVector[HSR]) {
                                         cmd.cmdCode = Display.ASSIGN_DISPLAY_2;
                                     }
-                                    Qcontroller.EnqueueToSensor(PS.myID, cmd);
+                                    if (cmd.cmdCode != 40u)
+                                        Qcontroller.EnqueueToSensor(PS.myID, cmd);
                                     UpdateMainForm("DISABLE_APPLY", "");
                                     UpdateMainForm("DONE", "");
                                     

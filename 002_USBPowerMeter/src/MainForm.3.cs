@@ -16,7 +16,7 @@ namespace USBPowerMeter
             // label to UpdateDigitalDisplay with the text "No Sensor".
             Label frequencyLabel = new Label();
 
-            String resultString = null;
+            String resultString = "";
             String[] listOfValues=null;
             // Display text for the averaging setting. Commands 13 and 15 and a setup recall
             // rewrite it, and it is replayed whenever a digital display is assigned.
@@ -63,9 +63,8 @@ namespace USBPowerMeter
                 // still runs.
                 stThreadFlags = (threadFlags)sensorInfo;
 
-                // Every exit path runs the finally block, and it dereferences thisSensor without a
-                // null check. This constructor therefore has to succeed before anything else can
-                // fail safely.
+                // Every exit path runs the finally block, which skips the sensor cleanup while
+                // thisSensor is still null.
                 thisSensor = new PowerSensor18E(stThreadFlags.sPort);
                 thisSensor.myID = stThreadFlags.sid;
 
@@ -696,14 +695,14 @@ namespace USBPowerMeter
                                 }
                                 else if (displayAssignFlags[section2])
                                 {
-                                    // If neither display bit is set, cmdCode keeps the value 40.
-                                    // The recall is then enqueued again and runs once more on a
-                                    // later pass.
+                                    // If neither display bit is set, cmdCode keeps the value 40
+                                    // and nothing is enqueued.
                                     stCmd.cmdCode = Display.ASSIGN_DISPLAY_2;
                                 }
                                
                                 //Update assigned display
-                                Qcontroller.EnqueueToSensor(thisSensor.myID, stCmd);
+                                if (stCmd.cmdCode != 40)
+                                    Qcontroller.EnqueueToSensor(thisSensor.myID, stCmd);
 
                                 UpdateMainForm("DISABLE_APPLY", "");
                                 UpdateMainForm("DONE", "");
@@ -1315,13 +1314,14 @@ namespace USBPowerMeter
 
 
                         //Continuous mode, single average
-                        if (thisSensor.mode == 0)
+                        if (thisSensor.mode == 0 && _powerRead)
                         {
 
-                            // Mode 0 replies are parsed as dBm values. A non-numeric reply, such
-                            // as "OK", throws FormatException, which leaves the outer loop and
-                            // ends this sensor thread.
+                            // Mode 0 replies are parsed as dBm values. Passes without a power
+                            // reading are skipped; other non-numeric text throws FormatException,
+                            // which leaves the outer loop and ends this sensor thread.
                             structSettingsInfo.gate = 2;  //Average power
+                            resultString = resultString.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                             if (displayAssignFlags[section1])
                             {
                                 UpdateDigitalDisplay(digitalDisplay1.lblGate, "Average Power");
@@ -1465,13 +1465,13 @@ namespace USBPowerMeter
 			            {
                             if (errMsg != "")
                             {
-				                // TextAlign is set directly from this worker thread, not through
+				                // TextAlign is passed to the UI thread with BeginInvoke, not through
 				                // UpdateDigitalDisplay like the other label changes.
-				                digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleRight;
+				                digitalDisplay2.lblMain.BeginInvoke((MethodInvoker)delegate { digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleRight; });
 				            }
 				            else
 				            {
-                                digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                digitalDisplay2.lblMain.BeginInvoke((MethodInvoker)delegate { digitalDisplay2.lblMain.TextAlign = ContentAlignment.MiddleCenter; });
 				            }
 				            UpdateDigitalDisplay(digitalDisplay2.lblWarnTop, errMsg);
                             UpdateDigitalDisplay(digitalDisplay2.lblOffset, thisSensor.dOffset.ToString("0.00") + " dB");
@@ -1480,11 +1480,11 @@ namespace USBPowerMeter
 			            {
                             if (errMsg != "")
                             {
-                                digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleRight;
+                                digitalDisplay1.lblMain.BeginInvoke((MethodInvoker)delegate { digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleRight; });
                             }
                             else
                             {
-                                digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleCenter;
+                                digitalDisplay1.lblMain.BeginInvoke((MethodInvoker)delegate { digitalDisplay1.lblMain.TextAlign = ContentAlignment.MiddleCenter; });
                             }
                             UpdateDigitalDisplay(digitalDisplay1.lblWarnTop, errMsg);
                             UpdateDigitalDisplay(digitalDisplay1.lblOffset, thisSensor.dOffset.ToString("0.00") + " dB");
@@ -1551,7 +1551,7 @@ namespace USBPowerMeter
                 // Runs on every exit. Displays are reset before releaseDelegate clears their bits,
                 // because the bits choose which labels to reset.
                 UpdateMainForm("REMOVE", stThreadFlags.sPort);
-                thisSensor.requestPowerFlag = false;
+                if (thisSensor != null) thisSensor.requestPowerFlag = false;
                 UpdateMainForm("DONE", "");
 
                 if (displayAssignFlags[section1])
@@ -1594,15 +1594,15 @@ namespace USBPowerMeter
                 { thisSensor.ConnectionClose(); }
                 // The queue, stored settings, thread entry and sensor list are all removed, so a
                 // reconnect starts from scratch.
-                Qcontroller.Remove(thisSensor.myID);
+                if (thisSensor != null) Qcontroller.Remove(thisSensor.myID);
 
                 //Remove recorded settings
-                if (thisSensor.serialNo != null) SettingsStorage.Remove(thisSensor.serialNo);
+                if (thisSensor != null && thisSensor.serialNo != null) SettingsStorage.Remove(thisSensor.serialNo);
 
                 LogForm.LogStatement("Removing " + System.Threading.Thread.CurrentThread.Name);
                 RemoveNodeFromTreeList(System.Threading.Thread.CurrentThread.Name);
-                sensorThreadList.Remove(thisSensor.myID);
-                sensorList.Remove(thisSensor);
+                if (thisSensor != null) sensorThreadList.Remove(thisSensor.myID);
+                if (thisSensor != null) sensorList.Remove(thisSensor);
 
 
 
