@@ -151,7 +151,7 @@ public partial class MainForm : Form
         tblListData.Columns["avgcnt"].DefaultCellStyle.Format = "D";
         
 
-        listDataFormatString = "{0:D},{1:F5},{2:F2},{3:D},{4}";
+        listDataFormatString = "{0:D}" + FILE_DELIMITER + "{1:F5}" + FILE_DELIMITER + "{2:F2}" + FILE_DELIMITER + "{3:D}" + FILE_DELIMITER + "{4}";
     }
 
 
@@ -480,11 +480,12 @@ public partial class MainForm : Form
             listDataTable.Clear();
             if (ex is FileNotFoundException ||
                 ex is DirectoryNotFoundException ||
+                ex is UnauthorizedAccessException ||
                 ex is IOException)
             {
                 MessageBox.Show("Error loading list file.  Please make sure the file exists and you have permission to access it.");
             }
-            else if (ex is FormatException)
+            else if (ex is FormatException || ex is OverflowException)
             {
                 MessageBox.Show(ex.Message);
             }
@@ -519,8 +520,8 @@ public partial class MainForm : Form
                 sw.Write(tblListData.Columns[0].HeaderText);
                 for (int i = 1; i < tblListData.Columns.Count; i++)
                 {
-                    // Header and rows are joined with a literal comma, not FILE_DELIMITER.
-                    sw.Write("," + tblListData.Columns[i].HeaderText);
+                    // The header and rows are joined with FILE_DELIMITER.
+                    sw.Write(FILE_DELIMITER + tblListData.Columns[i].HeaderText);
                 }
                 sw.WriteLine();
                 // now write each row
@@ -535,6 +536,7 @@ public partial class MainForm : Form
         catch (Exception ex)
         {
             if(ex is IOException ||
+                ex is UnauthorizedAccessException ||
                 ex is DirectoryNotFoundException)
             {
                 MessageBox.Show("Error writing output file.  Please make sure the directory exists and you have access.");
