@@ -163,8 +163,8 @@ namespace USBPowerMeter
                 {
                     double[] values;
                     string[] splitVals = graphUpdateInfo.stringParam.Split(',');
-                    // Without a leading "$" the values are not plotted. Each element becomes -2
-                    // times its index, giving a falling ramp of -2, -4, -6 and so on.
+                    // Without a leading "$" the values are already in dB and are plotted as
+                    // received, plus the offset.
                     if (splitVals[0] != "$")
                     {
                         // The first and last comma-separated fields are not data. Only the fields
@@ -173,7 +173,7 @@ namespace USBPowerMeter
                         values = new double[(splitVals.Length) - 2];
                         for (int j = 1; j < splitVals.Length - 1; j++)
                         {
-                            values[j - 1] = -2 * j;
+                            values[j - 1] = double.Parse(splitVals[j], System.Globalization.CultureInfo.InvariantCulture) + graphUpdateInfo.Offset;
                         }
 
                         waveForm.ClearData();
@@ -405,9 +405,9 @@ namespace USBPowerMeter
 
                 if (sensorThreadList.Count != 0)
                 {
-                    // This reads SelectedNode directly and assumes it is the sensor's root node. A
-                    // selected child node would yield the child's text here.
-                    currentActiveSensorModel = falconTreeView1.SelectedNode.Text.Split(',');
+                    // rootNode was already mapped to the sensor's top-level node above, so a
+                    // selected child node still yields the sensor's model.
+                    currentActiveSensorModel = rootNode.Text.Split(',');
                     if (currentActiveSensorModel[0] != null)
                         hardwareModel = currentActiveSensorModel[0];
                 }
