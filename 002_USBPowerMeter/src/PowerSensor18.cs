@@ -627,7 +627,7 @@ namespace USBPowerMeter
                 SettingsStorage.UpdateMyNewSetting(commandStruct, serialNo);
                 // Field 0 is the scope period and field 1 is the point count.
                 scope = commandStruct.stringParam.Split(',');
-                dblScopePeriod = Double.Parse(scope[0]);
+                dblScopePeriod = Double.Parse(scope[0], CultureInfo.InvariantCulture);
                 NoOfPoints = Int32.Parse(scope[1]);
 
                 commandStruct.cmdCode = 33;
@@ -1018,7 +1018,7 @@ namespace USBPowerMeter
                 }
 
                 string[] numbers = returnStr.Split(',');
-                value = Double.Parse(numbers[0]);
+                value = Double.Parse(numbers[0], CultureInfo.InvariantCulture);
 
 
                 returnStr = value.ToString("0.00");
