@@ -174,13 +174,14 @@ namespace USBPowerMeter
             {
                 case (uint)MainForm.CMDS.CMD_ARMTYPE:
                      strStatus = this.SetTriggerArmTyp(commandStruct.integerParam);
-                     // Repeats the arm-type command until the sensor answers exactly "OK". No
-                     // retry limit applies here, so a sensor that never says OK keeps this loop
-                     // running.
-                     while (strStatus != "OK")
+                     // Repeats the arm-type command until the sensor answers exactly "OK", at
+                     // most 10 more times. If it never does, the last reply is returned.
+                     while (strStatus != "OK" && randCnt-- > 0)
                      {
                          strStatus = this.SetTriggerArmTyp(commandStruct.integerParam);
                      }
+                     if (strStatus != "OK")
+                         break;
                      // After the arm type is accepted, a reset and then a stop are sent. Their
                      // replies are discarded and the result is forced to "OK".
                      strStatus = SendReset();
@@ -212,12 +213,14 @@ namespace USBPowerMeter
 
                 case (uint)MainForm.CMDS.CMD_UPGRADE:
                     strStatus = this.SetTriggerArmTyp(3);
-                    // Arm type 3 is set first and retried without limit until it is accepted. Only
-                    // then is UPGRADE sent, and no reply to it is read.
-                    while (strStatus != "OK")
+                    // Arm type 3 is set first and retried at most 10 more times until it is
+                    // accepted. Only then is UPGRADE sent, and no reply to it is read.
+                    while (strStatus != "OK" && randCnt-- > 0)
                     {
                         strStatus = this.SetTriggerArmTyp(3);
                     }
+                    if (strStatus != "OK")
+                        break;
                     TCPWrite("UPGRADE");
                     strStatus = "OK";
                     break;
@@ -508,9 +511,9 @@ namespace USBPowerMeter
                 myNewSetting.stringParam = TCPRead();
                 SettingsStorage.UpdateMyNewSetting(myNewSetting, serialNo);
                 splitString = myNewSetting.stringParam.Split(new Char[] { ',' });
-                // The scope reply is "period,points". These fields are parsed without the
+                // The scope reply is "period,points". The period gets the same
                 // decimal-separator swap used above.
-                dblScopePeriod = Double.Parse(splitString[0]);
+                dblScopePeriod = Double.Parse(splitString[0].Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                 NoOfPoints = Int32.Parse(splitString[1]);
 
                 myNewSetting.cmdCode = (uint)MainForm.CMDS.CMD_FREQ;
@@ -1739,10 +1742,10 @@ namespace USBPowerMeter
 
                 else if (data.doubleParam == 1)
                 {
-                    bDataLogging = true;
                     // Opening a file while logging is already on replaces sw without closing the
                     // previous writer.
                     sw = File.CreateText(data.stringParam);
+                    bDataLogging = true;
                     LogDataPoint("Initial setup information");
                     LogDataPoint("Sensor Model, " + modelNo);
                     LogDataPoint("Sensor Serial No, " + serialNo);
@@ -1900,7 +1903,7 @@ namespace USBPowerMeter
                 {
                    
                     IsAlive = false;
-                    
+                    return;
                 }
 
                 // The bytes just used are zeroed so the shared 1024-byte buffer starts clean for
