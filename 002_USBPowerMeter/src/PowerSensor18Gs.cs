@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using BBDeviceLib;
 
 namespace USBPowerMeter
@@ -92,9 +93,9 @@ namespace USBPowerMeter
             {
                 LogForm.LogStatement(serialNo + ": PWR?");
                 commControl.WriteLine("PWR?");
-                // double.Parse uses the current culture, so a reply with '.' as the decimal mark
-                // can fail to parse or parse wrongly where ',' is the separator.
-                double PWR = double.Parse(commControl.ReadLine());
+                // The reply is parsed with the invariant culture, so '.' is always taken as the
+                // decimal mark.
+                double PWR = double.Parse(commControl.ReadLine(), CultureInfo.InvariantCulture);
                 return PWR;
             }
             catch
@@ -108,9 +109,9 @@ namespace USBPowerMeter
             try
             {
                 LogForm.LogStatement(serialNo + ": FREQ");
-                // freq.ToString() follows the current culture, so on a machine using ',' as the
-                // decimal mark the device is sent a comma-separated number.
-                commControl.WriteLine("FREQ " + freq.ToString());
+                // freq is formatted with the invariant culture, so the device is always sent '.'
+                // as the decimal mark.
+                commControl.WriteLine("FREQ " + freq.ToString(CultureInfo.InvariantCulture));
                 string i = ReceiveReply();
                 // Any reply other than exactly "OK" becomes "ERR"; the device's own error text is
                 // discarded.
@@ -238,7 +239,7 @@ namespace USBPowerMeter
                 //Span
                 paramStruct.cmdCode = (byte)MainForm.Command.SPAN;
                 commControl.WriteLine("SPAN?");
-                paramStruct.doubleParam = Double.Parse(commControl.ReadLine());
+                paramStruct.doubleParam = Double.Parse(commControl.ReadLine(), CultureInfo.InvariantCulture);
                 SettingsStorage.UpdateMyNewSetting(paramStruct, serialNo);
                 span = paramStruct.doubleParam;
                 
@@ -246,7 +247,7 @@ namespace USBPowerMeter
                 // Center Frequency
                 paramStruct.cmdCode = (byte)MainForm.Command.FREQ;
                 commControl.WriteLine("FREQ?");
-				paramStruct.doubleParam = Double.Parse(commControl.ReadLine());
+				paramStruct.doubleParam = Double.Parse(commControl.ReadLine(), CultureInfo.InvariantCulture);
                 SettingsStorage.UpdateMyNewSetting(paramStruct, serialNo);
                 centerFrequency = paramStruct.doubleParam;
 				dFreq = paramStruct.doubleParam;
@@ -309,7 +310,7 @@ namespace USBPowerMeter
                 //Minimum Threshold settings
                 paramStruct.cmdCode = (byte)MainForm.Command.THRESH;
                 commControl.WriteLine("THRESH?");
-                paramStruct.doubleParam = Double.Parse(commControl.ReadLine());
+                paramStruct.doubleParam = Double.Parse(commControl.ReadLine(), CultureInfo.InvariantCulture);
                 SettingsStorage.UpdateMyNewSetting(paramStruct, serialNo);
                 minPower = paramStruct.doubleParam;
 
