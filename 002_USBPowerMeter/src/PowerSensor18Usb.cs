@@ -185,9 +185,9 @@ namespace USBPowerMeter
                 // fewer than two fields throws and ends the read.
                 param = paramStruct.stringParam.Split(new char[] { ',' });
 
-                // Unlike the other real-valued replies, this field is parsed without swapping '.',
-                // so it depends on the current culture matching the device's format.
-                dblScopePeriod = double.Parse(param[0]);
+                // As with the other real-valued replies, '.' is swapped for the local separator
+                // before this field is parsed.
+                dblScopePeriod = double.Parse(param[0].Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
 
                 NoOfPoints = Int32.Parse(param[1]);
 
