@@ -422,7 +422,7 @@ namespace USBPowerMeter
             try
             {
                 LogForm.LogStatement(serialNo + ": BURSTWIDTH " + p.ToString("0.00"));
-                serialPortControl.WriteLine("BURSTWIDTH " + p.ToString());
+                serialPortControl.WriteLine("BURSTWIDTH " + p.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 return ReceiveReply();
             }
             catch
@@ -437,7 +437,7 @@ namespace USBPowerMeter
             {
 
                 LogForm.LogStatement(serialNo + ": BURSTPERIOD " + p.ToString("0.00"));
-                serialPortControl.WriteLine("BURSTPERIOD " + p.ToString());
+                serialPortControl.WriteLine("BURSTPERIOD " + p.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 return ReceiveReply();
             }
             catch
@@ -522,7 +522,7 @@ namespace USBPowerMeter
             {
 
                 LogForm.LogStatement(serialNo + ": PEPPERIOD " + p.ToString("0.00"));
-                serialPortControl.WriteLine("PEPPERIOD " + p.ToString());
+                serialPortControl.WriteLine("PEPPERIOD " + p.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 return ReceiveReply();
             }
             catch
@@ -538,7 +538,7 @@ namespace USBPowerMeter
                 // Rounded to 3 decimals before sending; the log shows 2.
                 p = Math.Round(p, 3);
                 LogForm.LogStatement(serialNo + ": CCDFTHRESH " + p.ToString("0.00"));
-                serialPortControl.WriteLine("CCDFTHRESH " + p.ToString());
+                serialPortControl.WriteLine("CCDFTHRESH " + p.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 return ReceiveReply();
             }
             catch
@@ -552,7 +552,7 @@ namespace USBPowerMeter
             try
             {
                 LogForm.LogStatement(serialNo + ": CCDFPERIOD " + p.ToString("0.00"));
-                serialPortControl.WriteLine("CCDFPERIOD " + p.ToString());
+                serialPortControl.WriteLine("CCDFPERIOD " + p.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 return ReceiveReply();
             }
             catch
