@@ -164,7 +164,7 @@ namespace USBPowerMeter
 
                 case MainForm.START:
                     {
-                        temp = SendStop();
+                        temp = SendStart();
                         break;
                     }
 
