@@ -127,12 +127,16 @@ public class RulesTests
         MainForm.cmdParam report = new MainForm.cmdParam { cmdCode = (uint)MainForm.COMMAND.FREQUENCY, doubleParam = 7.5 };
         SettingsStorage.UpdateMyNewSetting(report, "SN-B");
         Assert.Equal(3, MainForm.ActiveSensorSettings.frequency);
+        MainForm.ActiveSensorSettings.modType = 0;
+        SettingsStorage.UpdateMyNewSetting(new MainForm.cmdParam { cmdCode = (uint)MainForm.COMMAND.MODTYPE, integerParam = 2 }, "SN-B");
+        Assert.Equal(0, MainForm.ActiveSensorSettings.modType);
 
         // Selecting a sensor in the tree (MainForm.GetSelectedSensorID)
         SettingsStorage.Save("SN-A");
         SettingsStorage.UpdateIdentity("SN-B");
         SettingsStorage.Load("SN-B");
         Assert.Equal(7.5, MainForm.ActiveSensorSettings.frequency);
+        Assert.Equal(2, MainForm.ActiveSensorSettings.modType);
         SettingsStorage.Save("SN-B");
         SettingsStorage.UpdateIdentity("SN-A");
         SettingsStorage.Load("SN-A");

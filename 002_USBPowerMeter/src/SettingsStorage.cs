@@ -291,16 +291,14 @@ namespace USBPowerMeter
                         SensorSettingsList[serialNo].dCCDFThreshold = (double)(myParam.doubleParam);
                         break;
                     case (uint)MainForm.COMMAND.MODTYPE:
-                        // These two cases write to the active settings even though the report is
-                        // for a sensor that is not selected.
-                        MainForm.ActiveSensorSettings.modType = (int)(myParam.integerParam);
+                        // These two cases write to the stored entry of the reporting sensor.
+                        SensorSettingsList[serialNo].modType = (int)(myParam.integerParam);
                         break;
                     case (uint)MainForm.COMMAND.ENHMOD:
-                        MainForm.ActiveSensorSettings.enhMod = (int)(myParam.integerParam);
+                        SensorSettingsList[serialNo].enhMod = (int)(myParam.integerParam);
                         break;
                     case (uint)MainForm.COMMAND.STEPDETECT:
-                        // Written to both the active settings and the stored entry.
-                        MainForm.ActiveSensorSettings.stepDetect = (int)(myParam.integerParam);
+                        // Written to the stored entry.
                         SensorSettingsList[serialNo].stepDetect = (int)(myParam.integerParam);
                         break;
                     case (uint)MainForm.COMMAND.POWERMODE:
@@ -315,14 +313,13 @@ namespace USBPowerMeter
                         SensorSettingsList[serialNo].acquisitionMode = (ACQUISITON_MODE)Enum.Parse(typeof(ACQUISITON_MODE), myParam.stringParam);
                         break;
                     case (uint)MainForm.COMMAND.RESOLUTION:
-                        // The target field is chosen by the mode of the active sensor, not of the
-                        // sensor that sent the report. Any mode other than CW or CR writes
-                        // CMresolution.
-                        if (MainForm.ActiveSensorSettings.mode == (short)MainForm.MODE.MEASURE_CW)
+                        // The target field is chosen by the stored mode of the sensor that sent
+                        // the report. Any mode other than CW or CR writes CMresolution.
+                        if (SensorSettingsList[serialNo].mode == (short)MainForm.MODE.MEASURE_CW)
                         {
                             SensorSettingsList[serialNo].resolution = (RESOLUTION)Enum.Parse(typeof(RESOLUTION), myParam.stringParam);
                         }
-                        else if (MainForm.ActiveSensorSettings.mode == (short)MainForm.MODE.MEASURE_CR)
+                        else if (SensorSettingsList[serialNo].mode == (short)MainForm.MODE.MEASURE_CR)
                         {
                             SensorSettingsList[serialNo].PHresolution = (RESOLUTION)Enum.Parse(typeof(RESOLUTION), myParam.stringParam);
                         }
