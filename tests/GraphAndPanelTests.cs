@@ -139,6 +139,8 @@ public class GraphAndPanelTests
                 panel.VideoBW = 0;              // 200 kHz
                 panel.ArrowRelative = 2;        // reverse only
                 panel.ModulationGroup = 1;      // GSM
+                panel.ForwardMode = 1;          // a forward mode changed there and back keeps the relative choice
+                panel.ForwardMode = 4;
                 Call(panel, "btnApplyChanges_Click", panel, EventArgs.Empty);
             }
             List<MainForm.cmdParam> commands = Queued();

@@ -91,9 +91,8 @@ namespace USBPowerMeter
                         if (this.cmbRPower.SelectedIndex == 0)
                             cmbRelativeMode.Items.Insert(3, "Both On");
                 }
-                // SelectedText is the highlighted edit text, not the selected item, so this can
-                // reset the selection to Relative Off even when an item is chosen.
-                if (cmbRelativeMode.SelectedText == "")
+                // Removing the selected item can leave nothing chosen, so fall back to Relative Off.
+                if (cmbRelativeMode.SelectedIndex < 0)
                     cmbRelativeMode.SelectedIndex = 0;
 
                 // Give some feedback to the user when the apply button changes state.
@@ -128,7 +127,7 @@ namespace USBPowerMeter
                 {
                     // first re-enable the appropriate ertms
                     if (!cmbRelativeMode.Items.Contains("Reverse On Only"))
-                        cmbRelativeMode.Items.Insert(2, "Reverse On Only");
+                        cmbRelativeMode.Items.Insert(Math.Min(2, cmbRelativeMode.Items.Count), "Reverse On Only");
 
                     // Both On is only offered when forward is not Avg; this mirrors the forward
                     // handler, which only re-adds it when reverse is CW, so the item needs both
@@ -149,7 +148,7 @@ namespace USBPowerMeter
 
                 // Removing the selected item can leave nothing chosen, so fall back to the first
                 // entry.
-                if (cmbRelativeMode.SelectedText == "")
+                if (cmbRelativeMode.SelectedIndex < 0)
                     cmbRelativeMode.SelectedIndex = 0;
 
                 // Give some feedback to the user when the apply button changes state.
@@ -235,7 +234,7 @@ namespace USBPowerMeter
                         if (this.cmbRPower.SelectedIndex == 0)
                             cmbRelativeMode.Items.Insert(3, "Both On");
                 }
-                if (cmbRelativeMode.SelectedText == "")
+                if (cmbRelativeMode.SelectedIndex < 0)
                     cmbRelativeMode.SelectedIndex = 0;
             }
         }
@@ -258,7 +257,7 @@ namespace USBPowerMeter
                 {
                     // first re-enable the appropriate ertms
                     if (!cmbRelativeMode.Items.Contains("Reverse On Only"))
-                        cmbRelativeMode.Items.Insert(2, "Reverse On Only");
+                        cmbRelativeMode.Items.Insert(Math.Min(2, cmbRelativeMode.Items.Count), "Reverse On Only");
 
                     if (!cmbRelativeMode.Items.Contains("Both On") && this.cmbFPower.SelectedIndex != 1)
                         cmbRelativeMode.Items.Insert(3, "Both On");
@@ -273,7 +272,7 @@ namespace USBPowerMeter
                     if (cmbRelativeMode.Items.Contains("Both On"))
                         cmbRelativeMode.Items.Remove("Both On");
                 }
-                if (cmbRelativeMode.SelectedText == "")
+                if (cmbRelativeMode.SelectedIndex < 0)
                     cmbRelativeMode.SelectedIndex = 0;
             }
         }
@@ -351,18 +350,18 @@ namespace USBPowerMeter
         {
             get
             {
-                // Arrow mode shows the scope group too, so the arrow check must come after the
-                // scope check would match; as ordered, arrow mode reads back as 2, not 100.
+                // Arrow mode shows the scope group too, so the arrow check comes before the
+                // scope check.
                 if (gbxContAvgMode.Visible == true)
                     return 0;
                 else if (gbxTslotMode.Visible == true)
                     return 1;
+                else if (gbxArrowMode.Visible == true)
+                    return 100;
                 else if (gbxScopeMode.Visible == true)
                     return 2;
                 else if (gbxListMode.Visible == true)
                     return LIST_MODE;
-                else if (gbxArrowMode.Visible == true)
-                    return 100;
                 else
                     return -1;
             }
