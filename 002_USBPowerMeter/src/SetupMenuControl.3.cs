@@ -190,11 +190,9 @@ namespace USBPowerMeter
                     int setting = (Mode == SCOPE_MODE ? ScopeNumPoints : TslotNumSlots);
                     MessageBox.Show("Auto average reference should be between 1 and " + setting, "Field Error", MessageBoxButtons.OK,
                         MessageBoxIcon.Asterisk);
-                    // Unlike the other checks, this one writes the upper limit into the live
-                    // settings object and the text box, instead of restoring the last applied
-                    // value.
-                    MainForm.ActiveSensorSettings.autoAvgSrc = setting;
-                    txtAutoAvgSrc.Text = MainForm.ActiveSensorSettings.autoAvgSrc.ToString();
+                    // Unlike the other checks, this one writes the upper limit into the text
+                    // box, instead of restoring the last applied value.
+                    txtAutoAvgSrc.Text = setting.ToString();
                     txtAutoAvgSrc.Focus();
                     if (!String.IsNullOrEmpty(txtAutoAvgSrc.Text))
                     {
