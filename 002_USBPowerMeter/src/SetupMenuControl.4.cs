@@ -422,8 +422,8 @@ namespace USBPowerMeter
         }
         /// <summary>
         /// Applies the MA24240A settings. The arm type is switched to 3 before anything else is
-        /// sent. It is put back to the sensor's previous arm type at the end, and also on the
-        /// aperture and duty cycle error paths.
+        /// sent. It is put back to the sensor's previous arm type at the end, and also on each
+        /// field error path.
         /// </summary>
         private void ApplyMA24240AChanges()
         {
@@ -456,6 +456,14 @@ namespace USBPowerMeter
                         tbxFrequency.SelectionStart = 0;
                         tbxFrequency.SelectionLength = tbxFrequency.Text.Length;
                     }
+                    if (armtyp != 3)
+                    {
+                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
+                        issueCmd.integerParam = armtyp;
+                        issueCmd.doubleParam = 0;
+                        issueCmd.stringParam = "";
+                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                    }
                     return;
                 }
 
@@ -469,6 +477,14 @@ namespace USBPowerMeter
                     {
                         tbxNumAverages.SelectionStart = 0;
                         tbxNumAverages.SelectionLength = tbxNumAverages.Text.Length;
+                    }
+                    if (armtyp != 3)
+                    {
+                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
+                        issueCmd.integerParam = armtyp;
+                        issueCmd.doubleParam = 0;
+                        issueCmd.stringParam = "";
+                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
                     }
                     return;
                 }
@@ -484,6 +500,14 @@ namespace USBPowerMeter
                         txtOffset.SelectionStart = 0;
                         txtOffset.SelectionLength = txtOffset.Text.Length;
                     }
+                    if (armtyp != 3)
+                    {
+                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
+                        issueCmd.integerParam = armtyp;
+                        issueCmd.doubleParam = 0;
+                        issueCmd.stringParam = "";
+                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                    }
                     return;
                 }
 
@@ -497,6 +521,14 @@ namespace USBPowerMeter
                     {
                         tbxDutyCycle.SelectionStart = 0;
                         tbxDutyCycle.SelectionLength = tbxDutyCycle.Text.Length;
+                    }
+                    if (armtyp != 3)
+                    {
+                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
+                        issueCmd.integerParam = armtyp;
+                        issueCmd.doubleParam = 0;
+                        issueCmd.stringParam = "";
+                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
                     }
                     return;
                 }
