@@ -151,6 +151,18 @@ namespace BBFirmwareUpdater
                 // A line shorter than its declared length ends up here as a corrupt record.
                 status = FileStatus.Error_McsRecordCorrupt;
             }
+            catch (IndexOutOfRangeException)
+            {
+                status = FileStatus.Error_McsRecordCorrupt;
+            }
+            catch (NullReferenceException)
+            {
+                status = FileStatus.Error_McsRecordCorrupt;
+            }
+            catch (FormatException)
+            {
+                status = FileStatus.Error_McsRecordCorrupt;
+            }
 
             // Checked after parsing, so the last line of the file returns EndOfFile even when it
             // parsed correctly.
@@ -207,7 +219,7 @@ namespace BBFirmwareUpdater
                             // A data record must continue exactly where the current buffer ends:
                             // base 0x00010000, buffer holding 0x20 bytes, needs offset 0x0020. Any
                             // gap or overlap marks the file corrupt.
-                            if ((address + mcsRecord.loadOffset - baseAddress) != dataBuffer.numBytes)
+                            if ((dataBuffer == null) || ((address + mcsRecord.loadOffset - baseAddress) != dataBuffer.numBytes))
                             {
                                 status = FileStatus.Error_McsRecordCorrupt;
                                 // This continue restarts the while loop, so the corrupt status is
