@@ -136,6 +136,7 @@ namespace BBFirmwareUpdater
             if (txtboxSelectedFile.Text.Length > 0)
             {
                 firmwareFileMcs = new FirmwareFileMcs();
+                UpdateSensorInfoLabels();
                 // The update runs inside the constructor, before the form is shown. The Load
                 // handler added below then closes the form as soon as it would appear.
                 btnUpdate_Click(null, null);
@@ -383,13 +384,21 @@ namespace BBFirmwareUpdater
                 IncrementStep();
                 SetStatusText("Sending FPGA section", AnimStatus.ANIM);
                 AppendDetailsText("(" + currentStep + " of " + TOTAL_STEPS + ") Sending FPGA section.\n");
-                SendDeviceNewData(fpgaData, 512);
+                if (SendDeviceNewData(fpgaData, 512) != 100)
+                {
+                    ErrorReset("Fail sending FPGA section.");
+                    return;
+                }
                 Application.DoEvents();
 
                 IncrementStep();
                 SetStatusText("Sending firmware section", AnimStatus.ANIM);
                 AppendDetailsText("(" + currentStep + " of " + TOTAL_STEPS + ") Sending firmware section.\n");
-                SendDeviceNewData(firmwareData, 512);
+                if (SendDeviceNewData(firmwareData, 512) != 100)
+                {
+                    ErrorReset("Fail sending firmware section.");
+                    return;
+                }
                 Application.DoEvents();
                 AppendDetailsText("Done sending data.\n");
 
@@ -402,8 +411,8 @@ namespace BBFirmwareUpdater
                 AppendDetailsText("(" + currentStep + " of " + TOTAL_STEPS + ") Performing FPGA checksum.\n");
                 fpgaPercentComplete = UpdateCheckSum(fpgaData, 512);
                 Application.DoEvents();
-                // The firmware checksum runs only when the FPGA checksum reported progress. Either
-                // way the device is still taken out of update mode below.
+                // The firmware checksum runs only when the FPGA checksum reported progress.
+                // Otherwise the update stops below.
                 if (fpgaPercentComplete != 0)
                 {
                     IncrementStep();
@@ -412,19 +421,20 @@ namespace BBFirmwareUpdater
                     firmwarePercentComplete = UpdateCheckSum(firmwareData, 512);
                 }
                 Application.DoEvents();
-                // A failed checksum is only logged here. The flow still sends UPDATE_DONE and ends
-                // with "Update complete!".
+                // A failed checksum stops the update here without sending UPDATE_DONE.
                 if (fpgaPercentComplete != 0 && firmwarePercentComplete != 0)
                 {
                     AppendDetailsText("Done performing FPGA and firmware checksum.\n");
                 }
                 else if (fpgaPercentComplete != 0)
                 {
-                    AppendDetailsText("Fail performing firmware checksum.\n");
+                    ErrorReset("Fail performing firmware checksum.");
+                    return;
                 }
                 else
                 {
-                    AppendDetailsText("Fail performing FPGA checksum.\n");
+                    ErrorReset("Fail performing FPGA checksum.");
+                    return;
                 }
 
                 AppendDetailsText("Taking device out of update mode.\n");
@@ -816,7 +826,7 @@ namespace BBFirmwareUpdater
                 baseAddress += (uint)numBytesUpdateThisTime;
 
                 // Returns on the first rejected block without sending the rest. The return value
-                // is the percent reached before the failure, and the caller does not check it.
+                // is the percent reached before the failure, and the caller treats below 100 as failure.
                 if(status != StatusCode.Ok)
                 {
                     AppendDetailsText("ERROR: " + status);
