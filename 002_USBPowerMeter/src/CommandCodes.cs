@@ -1,7 +1,7 @@
 namespace USBPowerMeter
 {
     // Command codes travel in MainForm.cmdParam.cmdCode through Qcontroller to the sensor threads
-    // (MainForm.2/3/10, MainForm.Designer), whose CommandManagers switch on PowerSensor's numbering
+    // (MainForm.PowerSensor18Thread, PowerSensor18EThread, MA24240Thread and PowerSensor4And6Threads), whose CommandManagers switch on PowerSensor's numbering
     // and then report the same code to SettingsStorage.UpdateMyNewSetting. So every code below is
     // the PowerSensor constant of the command it reaches.
 
@@ -99,7 +99,7 @@ namespace USBPowerMeter
             CMD_SAVE = PowerSensor.SAVE,
             CMD_RECALL = PowerSensor.RECALL,
             CMD_ZERO = PowerSensor.ZERO,
-            // The logging command (doubleParam 0/1, file in stringParam), as MainForm.3 code 45.
+            // The logging command (doubleParam 0/1, file in stringParam), as MainForm.PowerSensor18EThread code 45.
             CMD_UNIT = PowerSensor.DATALOG,
             CMD_ABORTTRIGGER = PowerSensor.ABORTTRG,
             CMD_GATEENABLE = PowerSensor.GENABLE,
@@ -109,7 +109,7 @@ namespace USBPowerMeter
             CMD_GETSETTINGS = PowerSensor.GETALLSETTINGS,
             CMD_UPGRADE = PowerSensor.UPGRADE,
             CMD_UNITSTATE = PowerSensor.UNIT,
-            // KILL: arm type, reset, stop; MainForm.3 ends the thread on 54.
+            // KILL: arm type, reset, stop; MainForm.PowerSensor18EThread ends the thread on 54.
             CMD_ARMTYPE = PowerSensor.KILL,
             CMD_TIMEOUT = PowerSensor.TIMEOUT,
             CMD_DELETESETTINGS = PowerSensor.DELETE,
@@ -189,7 +189,7 @@ namespace USBPowerMeter
         };
 
         /// <summary>
-        /// Bits of the sensor status word, as MainForm.2 decodes them (1, 2, 4, 8, 16).
+        /// Bits of the sensor status word, as MainForm.PowerSensor18Thread decodes them (1, 2, 4, 8, 16).
         /// </summary>
         public enum ERROR_STATUS
         {
@@ -207,13 +207,13 @@ namespace USBPowerMeter
         public enum READING_UNITS { dB = 0, uW = 1, mW = 2, W = 3 };
 
         /// <summary>
-        /// Trigger source 0, the free-running source under which power is polled (MainForm.2 and
-        /// MainForm.3 test trgsrc != 0).
+        /// Trigger source 0, the free-running source under which power is polled (MainForm.PowerSensor18Thread and
+        /// MainForm.PowerSensor18EThread test trgsrc != 0).
         /// </summary>
         public enum TRIGGER_SOURCE { TRIGGER_INTERNAL = 0 };
 
         /// <summary>
-        /// AUTOAVG state: 1 is auto averaging (MainForm.2 shows "AutoAvg" for iAutoAveragetype 1).
+        /// AUTOAVG state: 1 is auto averaging (MainForm.PowerSensor18Thread shows "AutoAvg" for iAutoAveragetype 1).
         /// </summary>
         public enum AVERAGING_MODE { AVERAGING_MANUAL = 0, AVERAGING_AUTO = 1 };
 
@@ -223,12 +223,12 @@ namespace USBPowerMeter
         public enum GATE_MODE { GATE_AVERAGE = 2 };
 
         /// <summary>
-        /// Trigger source 0 (code 19) means continuous polling, as in MainForm.2.
+        /// Trigger source 0 (code 19) means continuous polling, as in MainForm.PowerSensor18Thread.
         /// </summary>
         public enum SENSOR_MODES { CONTINUOUS = 0 };
 
         /// <summary>
-        /// Channel mode 0, the mode MainForm.2/3 apply the relative offset to the graph in.
+        /// Channel mode 0, the mode MainForm.PowerSensor18Thread and PowerSensor18EThread apply the relative offset to the graph in.
         /// </summary>
         public enum OPERATING_MODE { EXTERNAL_MODE = 0 };
 
@@ -252,7 +252,7 @@ namespace USBPowerMeter
 
     /// <summary>
     /// Commands of the GS setup menu, received by PowerSensor18.CommandManager (GS sensors run
-    /// through MainForm.2), so each is the PowerSensor code of the command it stands for.
+    /// through MainForm.PowerSensor18Thread), so each is the PowerSensor code of the command it stands for.
     /// </summary>
     public enum GS_SENSOR
     {
@@ -308,11 +308,11 @@ namespace USBPowerMeter
     };
 
     /// <summary>
-    /// Menu commands of MainForm.7, handled by the sensor threads' CommandManagers.
+    /// Menu commands of MainForm.GraphUpgradeAndDiscovery, handled by the sensor threads' CommandManagers.
     /// </summary>
     public enum CommandCode
     {
-        // Arm type (with FirmwareUpdateMode.Application = standby): MainForm.2 starts the BB
+        // Arm type (with FirmwareUpdateMode.Application = standby): MainForm.PowerSensor18Thread starts the BB
         // updater once arm is standby.
         Restart = PowerSensor.TRGARMTYP,
         ZeroSensor = PowerSensor.ZERO,
@@ -322,7 +322,7 @@ namespace USBPowerMeter
     };
 
     /// <summary>
-    /// Argument of CommandCode.Restart: arm type 3 (standby), the state MainForm.2 waits for before
+    /// Argument of CommandCode.Restart: arm type 3 (standby), the state MainForm.PowerSensor18Thread waits for before
     /// starting the BB firmware updater.
     /// </summary>
     public enum FirmwareUpdateMode { Application = 3 };
@@ -382,7 +382,7 @@ namespace USBPowerMeter
     public static class TabFormCommands
     {
         /// <summary>
-        /// PowerSensor4's command codes: the PowerSensor code its menus and MainForm.Designer's
+        /// PowerSensor4's command codes: the PowerSensor code its menus and MainForm.PowerSensor4And6Threads'
         /// thread loop (0x02, 0x0D, 0x1F, 0x21, 0x24, 0x2C, 0x2D, 0x34, 0x3B, 0x3D, 0x3E) use.
         /// </summary>
         public enum CommandCodes
@@ -444,7 +444,7 @@ namespace USBPowerMeter
     public static class Common
     {
         /// <summary>
-        /// Commands of MainForm.9's menus: the PowerSensor code each reaches in the sensor threads
+        /// Commands of MainForm.MenuEvents's menus: the PowerSensor code each reaches in the sensor threads
         /// (the offset table ones in PowerSensor4/6).
         /// </summary>
         public enum PM_CommandCode
@@ -466,7 +466,7 @@ namespace USBPowerMeter
         };
 
         /// <summary>
-        /// Offset table switch: MainForm.Designer shows "enabled" for 1.
+        /// Offset table switch: MainForm.PowerSensor4And6Threads shows "enabled" for 1.
         /// </summary>
         public enum OffsetStatus { OFSSTAT_OFF = 0, OFSSTAT_ON = 1 };
 
@@ -476,7 +476,7 @@ namespace USBPowerMeter
         public enum ZeroActionMode { ZERO_START = 1 };
 
         /// <summary>
-        /// ENHMOD state: 1 ("alternate" level) is shown as "Enh Mod: ON" by MainForm.2.
+        /// ENHMOD state: 1 ("alternate" level) is shown as "Enh Mod: ON" by MainForm.PowerSensor18Thread.
         /// </summary>
         public enum ModulationLevel { MOD_EXCLUE = 0, MOD_NOTEXCLUE = 1 };
     }

@@ -21,7 +21,7 @@ namespace USBPowerMeter
         public UpgradeFirmwareForm(string portName)
         {
             InitializeComponent();
-            // One caller (the Rendalor branch of command 52 in MainForm.2.cs) opens the dialog
+            // One caller (the Rendalor branch of command 52 in MainForm.PowerSensor18Thread.cs) opens the dialog
             // without checking that a port was found, so an empty name is allowed.
             if (string.IsNullOrEmpty(portName))
             {
