@@ -12,7 +12,7 @@ set -u
 ROOT=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 SHIM=$ROOT/stubs/ptyshim/libptyshim.so
 STANDIN=$ROOT/stubs/SensorStandIn/bin/Debug/net48/SensorStandIn.exe
-PROGRAM=$ROOT/002_USBPowerMeter/bin/Debug/net48/USBPowerMeter.exe
+PROGRAM=$ROOT/USBPowerMeter/bin/Debug/net48/USBPowerMeter.exe
 export SENSOR_STANDIN_LIST=${SENSOR_STANDIN_LIST:-/tmp/sensor-standin.list}
 CONTROL=${SENSOR_STANDIN_CONTROL:-/tmp/sensor-standin.ctl}
 LOG=${SENSOR_STANDIN_LOG:-/tmp/sensor-standin.log}
