@@ -598,7 +598,7 @@ namespace USBPowerMeter
                         
                         // Recall the setup begin stored in the sensor, if the setup is 
                         // found on the sensor.
-                        else if (cmd.cmdCode == 40)
+                        else if (cmd.cmdCode == PowerSensor.RECALL)
                         {
 
                             UpdateMainForm("WAIT", "");
@@ -674,7 +674,7 @@ namespace USBPowerMeter
                                 {
                                     cmd.cmdCode = Display.ASSIGN_DISPLAY_2;
                                 }
-                                if (cmd.cmdCode != 40)
+                                if (cmd.cmdCode != PowerSensor.RECALL)
                                     Qcontroller.EnqueueToSensor(mySensor.myID, (object)cmd);
                                 UpdateMainForm("DISABLE_APPLY", "");
                                 UpdateMainForm("DONE", "");

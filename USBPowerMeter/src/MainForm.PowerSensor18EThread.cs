@@ -609,7 +609,7 @@ namespace USBPowerMeter
                             }
 
                         }
-                        else if (stCmd.cmdCode == 40)
+                        else if (stCmd.cmdCode == PowerSensor.RECALL)
                         {
                             UpdateMainForm("WAIT", "");
 
@@ -701,7 +701,7 @@ namespace USBPowerMeter
                                 }
                                
                                 //Update assigned display
-                                if (stCmd.cmdCode != 40)
+                                if (stCmd.cmdCode != PowerSensor.RECALL)
                                     Qcontroller.EnqueueToSensor(thisSensor.myID, stCmd);
 
                                 UpdateMainForm("DISABLE_APPLY", "");

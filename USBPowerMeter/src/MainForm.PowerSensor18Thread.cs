@@ -658,7 +658,7 @@ namespace USBPowerMeter {
                                     }
                                 }
                             }
-                            else if (cmd.cmdCode == 40u) {
+                            else if (cmd.cmdCode == PowerSensor.RECALL) {
                                 UpdateMainForm("WAIT", "");
 
                                 // Command 40 recalls a setup (integerParam above 0) or resets it
@@ -721,7 +721,7 @@ namespace USBPowerMeter {
                                     else if (channelVector[HSR]) {
                                         cmd.cmdCode = Display.ASSIGN_DISPLAY_2;
                                     }
-                                    if (cmd.cmdCode != 40u)
+                                    if (cmd.cmdCode != PowerSensor.RECALL)
                                         Qcontroller.EnqueueToSensor(PS.myID, cmd);
                                     UpdateMainForm("DISABLE_APPLY", "");
                                     UpdateMainForm("DONE", "");
