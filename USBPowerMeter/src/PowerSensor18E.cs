@@ -162,7 +162,7 @@ namespace USBPowerMeter
         /// <returns></returns>
         public String CommandManager(object msg)
         {
-            int randCnt  = 10;
+            int retriesLeft = 10;
             
             String strStatus = "";
 
@@ -176,7 +176,7 @@ namespace USBPowerMeter
                      strStatus = this.SetTriggerArmTyp(commandStruct.integerParam);
                      // Repeats the arm-type command until the sensor answers exactly "OK", at
                      // most 10 more times. If it never does, the last reply is returned.
-                     while (strStatus != "OK" && randCnt-- > 0)
+                     while (strStatus != "OK" && retriesLeft-- > 0)
                      {
                          strStatus = this.SetTriggerArmTyp(commandStruct.integerParam);
                      }
@@ -215,7 +215,7 @@ namespace USBPowerMeter
                     strStatus = this.SetTriggerArmTyp(3);
                     // Arm type 3 is set first and retried at most 10 more times until it is
                     // accepted. Only then is UPGRADE sent, and no reply to it is read.
-                    while (strStatus != "OK" && randCnt-- > 0)
+                    while (strStatus != "OK" && retriesLeft-- > 0)
                     {
                         strStatus = this.SetTriggerArmTyp(3);
                     }
@@ -309,9 +309,9 @@ namespace USBPowerMeter
                     // iArmtyp and the stored setting are updated even when the command failed.
                     while (strStatus != "OK")
                     {
-                        randCnt--;
+                        retriesLeft--;
                         strStatus = this.SetTriggerArmTyp(commandStruct.integerParam);
-                        if (randCnt == 0)
+                        if (retriesLeft == 0)
                         {
                             IsAlive = false;
                             break;
