@@ -195,10 +195,10 @@ namespace USBPowerMeter
                         {
                             for (int j = 1; j < splitVals.Length - 1; j++)
                             {
-                                // The '.' is swapped for DELIMITER because this double.Parse uses
+                                // The '.' is swapped for DECIMAL_SEPARATOR because this double.Parse uses
                                 // the current culture, unlike the invariant parse in the time
                                 // branch above.
-                                splitVals[j] = splitVals[j].Replace(".", DELIMITER);
+                                splitVals[j] = splitVals[j].Replace(".", DECIMAL_SEPARATOR);
                                 if (Math.Abs(double.Parse(splitVals[j])) == 0)
                                 {
                                     // A zero reading would make Log10 return negative infinity, so

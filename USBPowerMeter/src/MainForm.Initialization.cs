@@ -75,10 +75,10 @@ public partial class MainForm : Form
         SystemEvents.PowerModeChanged += new PowerModeChangedEventHandler(SystemEvents_PowerModeChanged);
 
         COMPANY_CAPTION = CurrentTraits.GetCompanyCaption();
-        DELIMITER = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+        DECIMAL_SEPARATOR = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
         // Where a comma is the decimal mark, files use tabs so numbers and separators do not
         // collide. For example, 1,5 becomes 1,5<tab>2,0.
-        if (DELIMITER == ",")
+        if (DECIMAL_SEPARATOR == ",")
         {
             FILE_DELIMITER = "\t";
         }

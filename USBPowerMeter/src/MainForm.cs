@@ -64,7 +64,7 @@ namespace USBPowerMeter
         /// Public and static, so a change here affects every file written or parsed through these
         /// fields anywhere in the program.
         /// </summary>
-        public static string DELIMITER = ",";
+        public static string DECIMAL_SEPARATOR = ",";
         public static string FILE_DELIMITER = "\\";
         /// <summary>
         /// These three arrays are parallel: the same index in SENSOR_VID, SENSOR_PID and
