@@ -436,11 +436,7 @@ namespace USBPowerMeter
                 // If the sensor is already on arm type 3, no switch or restore command is queued.
                 if(armtyp != 3)
                 {
-                    issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                    issueCmd.integerParam = 3;
-                    issueCmd.doubleParam = 0;
-                    issueCmd.stringParam = "";
-                    Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                    QueueArmType(3);
                 }
 
                 EnableOrDisableApplyButton(false);
@@ -458,11 +454,7 @@ namespace USBPowerMeter
                     }
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -480,11 +472,7 @@ namespace USBPowerMeter
                     }
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -502,11 +490,7 @@ namespace USBPowerMeter
                     }
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -524,11 +508,7 @@ namespace USBPowerMeter
                     }
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -549,11 +529,7 @@ namespace USBPowerMeter
                     // type 3 after a rejected entry.
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -571,11 +547,7 @@ namespace USBPowerMeter
                     }
                     if (armtyp != 3)
                     {
-                        issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                        issueCmd.integerParam = armtyp;
-                        issueCmd.doubleParam = 0;
-                        issueCmd.stringParam = "";
-                        Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                        QueueArmType(armtyp);
                     }
                     return;
                 }
@@ -708,11 +680,7 @@ namespace USBPowerMeter
                 // queued last, so every setting above is sent while arm type 3 is active.
                 if(armtyp != 3)
                 {
-                    issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                    issueCmd.integerParam = armtyp;
-                    issueCmd.doubleParam = 0;
-                    issueCmd.stringParam = "";
-                    Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                    QueueArmType(armtyp);
                 }
             }
             catch
@@ -720,6 +688,17 @@ namespace USBPowerMeter
                 MessageBox.Show("Invalid parameter passed!", "Field error");
                 return;
             }
+        }
+        /// <summary>
+        /// Queues an arm type for the current sensor, as the MA24240A apply and Zero do.
+        /// </summary>
+        private void QueueArmType(int armType)
+        {
+            issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
+            issueCmd.integerParam = armType;
+            issueCmd.doubleParam = 0;
+            issueCmd.stringParam = "";
+            Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
         }
         /// <summary>
         /// Any change to the check box marks the form as edited. The gate and fence boxes can only
@@ -796,11 +775,7 @@ namespace USBPowerMeter
             armtyp = MainForm.ActiveSensorSettings.armtyp;
             if(armtyp != 3)
             {
-                issueCmd.cmdCode = (int)sensorCommand.SET_ARM_TYPE_AND_UPDATE;
-                issueCmd.integerParam = 3;
-                issueCmd.doubleParam = 0;
-                issueCmd.stringParam = "";
-                Qcontroller.EnqueueToSensor(currentSensorID, issueCmd);
+                QueueArmType(3);
             }
             // Zeroing uses a new cmdParam with every parameter set to zero or empty.
             MainForm.cmdParam sensorIssuedCmd = new MainForm.cmdParam();
