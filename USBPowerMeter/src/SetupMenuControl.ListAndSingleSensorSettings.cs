@@ -259,23 +259,15 @@ namespace USBPowerMeter
         }
 
 
+        /// <summary>
+        /// A failed save is passed on; the callers report it.
+        /// </summary>
         public void SerializeSettings(string filePath)
         {
-            try
-            {
-
-                SingleSensorDisplaySettings singleSensorDisplaySettings = GetSingleSensorSettings();  
-                Serializer<SingleSensorDisplaySettings> mySerializer = new Serializer<SingleSensorDisplaySettings>();
-                string serializedValue = mySerializer.SerializeToJson(singleSensorDisplaySettings);
-                File.WriteAllText(filePath, serializedValue);
-             
-            }
-
-            catch (Exception)
-            {
-                // The callers report a failed save.
-                throw;
-            }
+            SingleSensorDisplaySettings singleSensorDisplaySettings = GetSingleSensorSettings();  
+            Serializer<SingleSensorDisplaySettings> mySerializer = new Serializer<SingleSensorDisplaySettings>();
+            string serializedValue = mySerializer.SerializeToJson(singleSensorDisplaySettings);
+            File.WriteAllText(filePath, serializedValue);
         }
 
         public SingleSensorDisplaySettings DeserializeSettings(string filePath)
