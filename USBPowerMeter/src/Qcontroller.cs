@@ -5,11 +5,13 @@ namespace USBPowerMeter
 {
     /// <summary>
     /// Every sensor id has two queues, one to the sensor and one back to main, and each queue has
-    /// its own lock. A separate queue carries user control actions to main.
+    /// its own lock. A separate queue carries user control actions to main. The lists that hold
+    /// the queues and their locks are read and changed only under ListLock.
     /// </summary>
     public class Qcontroller
     {
         private static object UserControlLock = new object();
+        private static object ListLock = new object();
         private static Queue<object> userCtrlToMainQueue = new Queue<object>();
         private static SortedList<int, object> mainToSensorQLockList = new SortedList<int, object>();
         private static SortedList<int, Queue<object>> mainToSensorQList = new SortedList<int, Queue<object>>();
@@ -22,26 +24,33 @@ namespace USBPowerMeter
         /// </summary>
         public static void Add(int id)
         {
-            mainToSensorQLockList.Add(id, new object());
-            mainToSensorQList.Add(id, new Queue<object>());
+            lock (ListLock)
+            {
+                mainToSensorQLockList.Add(id, new object());
+                mainToSensorQList.Add(id, new Queue<object>());
 
-            sensorToMainQLockList.Add(id, new object());
-            sensorToMainQList.Add(id, new Queue<object>());
+                sensorToMainQLockList.Add(id, new object());
+                sensorToMainQList.Add(id, new Queue<object>());
+            }
         }
         public static void Remove(int id)
         {
-            mainToSensorQList.Remove(id);
-            mainToSensorQLockList.Remove(id);
-            sensorToMainQLockList.Remove(id);
-            sensorToMainQList.Remove(id);
+            lock (ListLock)
+            {
+                mainToSensorQList.Remove(id);
+                mainToSensorQLockList.Remove(id);
+                sensorToMainQLockList.Remove(id);
+                sensorToMainQList.Remove(id);
+            }
         }
 
         public static void BroadcastRequestToAllSensors(object request)
         {
             LogForm.LogStatement("Broadcasting to All sensors");
-            // Keys is a live view of the list. Adding or removing a sensor during the loop makes
-            // the enumeration throw.
-            IList<int> lstIds = mainToSensorQList.Keys;
+            // A copy of the ids, so that a sensor added or removed during the loop does not end it.
+            IList<int> lstIds;
+            lock (ListLock)
+                lstIds = new List<int>(mainToSensorQList.Keys);
             foreach (var id in lstIds)
             {
                 EnqueueToSensor(id, request);
@@ -55,6 +64,7 @@ namespace USBPowerMeter
         {
             try
             {
+                lock (ListLock)
                 lock (mainToSensorQLockList[id])
                 {
                     mainToSensorQList[id].Enqueue(request);
@@ -73,6 +83,7 @@ namespace USBPowerMeter
         /// </summary>
         public static void EnqueueToMain(int id, object request)
         {
+            lock (ListLock)
             lock (sensorToMainQLockList[id])
             {
                 sensorToMainQList[id].Enqueue(request);
@@ -84,6 +95,7 @@ namespace USBPowerMeter
         /// </summary>
         public static object DequeueFromMain(int id)
         {
+            lock (ListLock)
             lock (mainToSensorQLockList[id])
             {
                 if ((mainToSensorQList[id]).Count > 0)
@@ -99,6 +111,7 @@ namespace USBPowerMeter
 
         public static object DequeueFromSensor(int id)
         {
+            lock (ListLock)
             lock (sensorToMainQLockList[id])
             {
                 if ((sensorToMainQList[id]).Count > 0)
