@@ -131,10 +131,7 @@ namespace USBPowerMeter
             {
                 if (this.InvokeRequired)
                 {
-                    // On a worker thread this also calls the setup control directly, so the
-                    // control is updated twice: once here and once from the marshalled call.
                     BeginInvoke(new UpdateDutyCycleDelegate(UpdateCurrentDutyCycle), dutyCycle);
-                    ctrlSetupMenu.UpdateArrow2DutyCycle(dutyCycle);
                 }
                 else
                 {
