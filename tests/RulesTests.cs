@@ -15,7 +15,7 @@ public class RulesTests
     /// <summary>
     /// Closes each message box shown while it lives, as the user would, and keeps its caption.
     /// </summary>
-    sealed class MessageBoxes : IDisposable
+    internal sealed class MessageBoxes : IDisposable
     {
         public readonly List<string> Captions = new List<string>();
         readonly Timer closer = new Timer { Interval = 100 };
@@ -115,6 +115,23 @@ public class RulesTests
         }
         Qcontroller.Remove(52);
         Qcontroller.Remove(53);
+    }
+
+    [Fact]
+    public void AThresholdOutOfRangeOutsideCcdfModeDoesNotHoldBackTheOtherSettings()
+    {
+        Qcontroller.Add(54);
+        using (MessageBoxes boxes = new MessageBoxes())
+        using (Form host = new Form())
+        {
+            SetupMenuControl panel = SingleSensorPanel(host, 54, boxes);
+            panel.ArrowThreshold = 60;
+            panel.CalFrequency = 2.5;
+            LeaveField(host, "tbxFrequency");
+            Assert.Empty(boxes.Captions);
+            Assert.Equal((uint)sensorCommand.SET_FREQUENCY_AND_UPDATE, ((MainForm.cmdParam?)Qcontroller.DequeueFromMain(54))?.cmdCode);
+        }
+        Qcontroller.Remove(54);
     }
 
     [Fact]

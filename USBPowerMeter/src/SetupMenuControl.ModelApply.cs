@@ -273,8 +273,8 @@ namespace USBPowerMeter
                     return;
                 }
 
-                // The threshold message and field reset appear only when cmbFPower is at index 5,
-                // or at index 1 in single sensor mode.
+                // The threshold is refused only when cmbFPower is at index 5 (CCDF), or at index 1
+                // in single sensor mode; in the other modes the changed settings are still applied.
                 if (ArrowThreshold < 3 || ArrowThreshold > 54.77)
                 {
                     if (this.cmbFPower.SelectedIndex == 5 || (DisplayMode == SensorMode.SingleSensor && this.cmbFPower.SelectedIndex == 1))
@@ -288,8 +288,8 @@ namespace USBPowerMeter
                             txtThreshold.SelectionStart = 0;
                             txtThreshold.SelectionLength = txtThreshold.Text.Length;
                         }
+                        return;
                     }
-                    return;
                 }
 
                 // Updating the stored value before queuing means a later Apply with the same input
