@@ -136,7 +136,7 @@ public class GraphAndPanelTests
                 panel.ForwardMode = 4;          // peak envelope power
                 panel.ReverseMode = 1;          // average
                 panel.ArrowUnits = 2;           // mW
-                panel.VideoBW = 0;              // 200 kHz
+                panel.VideoBW = 1;              // 200 kHz
                 panel.ArrowRelative = 2;        // reverse only
                 panel.ModulationGroup = 1;      // GSM
                 panel.ForwardMode = 1;          // a forward mode changed there and back keeps the relative choice
@@ -396,6 +396,14 @@ public class GraphAndPanelTests
                 typeof(MainForm).GetField("csvFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, csv);
                 form.WriteXYData(form.YCord, form.XCord);
                 Application.DoEvents();
+                // A file that can't be written is reported, not passed over as saved.
+                using (RulesTests.MessageBoxes boxes = new RulesTests.MessageBoxes())
+                {
+                    typeof(MainForm).GetField("csvFilePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Path.GetTempPath());
+                    form.WriteXYData(form.YCord, form.XCord);
+                    Application.DoEvents();
+                    Assert.Single(boxes.Captions);
+                }
             }
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal("Serial Number,SN1001", lines[1]);

@@ -993,6 +993,7 @@ namespace USBPowerMeter
         /// </summary>
         public void WriteXYData(Object Y, Object X)
         {
+            bool failed = false;
             try
             {
                 lock (locker)
@@ -1018,6 +1019,8 @@ namespace USBPowerMeter
             }
             catch (Exception ex)
             {
+                LogForm.LogStatement(ex.Message);
+                failed = true;
             }
             finally
             {
@@ -1027,6 +1030,9 @@ namespace USBPowerMeter
             // Closing the form is posted to the UI thread. CloseForm does nothing when it is
             // called from another thread.
             this.BeginInvoke(new Action(CloseForm));
+            // A failed write is reported once the progress form is closed.
+            if (failed)
+                this.BeginInvoke(new Action(() => MessageBox.Show(this, "Unable to access the file! Make sure you close all the programs using the file.")));
         }
 
         // Return the index from the end of the array

@@ -288,8 +288,7 @@ namespace USBPowerMeter
             get
             {
                 // Combo position maps to a device code: 0 gives 1 (high resolution), 1 gives 2
-                // (low resolution), 2 or no selection gives 0. The setter writes the raw index, so
-                // a value read here cannot simply be written back.
+                // (low resolution), 2 or no selection gives 0. The setter maps a code back.
                 if (cmbBW.SelectedIndex == 2)
                     return 0;
                 else if (cmbBW.SelectedIndex == 1)  // low resolution
@@ -299,7 +298,7 @@ namespace USBPowerMeter
                 else
                     return 0;
             }
-            set { cmbBW.SelectedIndex = value; }
+            set { cmbBW.SelectedIndex = value == 1 ? 0 : (value == 2 ? 1 : 2); }
         }
 
         public double ArrowDuty
