@@ -730,10 +730,9 @@ namespace USBPowerMeter
                                     /* Open the firmware upgrade form for the sensor w/ the 
                                     * corresponding serial number *******/
 
-                                    UpgradeFirmwareForm upgradeFormInstance = new USBPowerMeter.UpgradeFirmwareForm(upgradeModeSerialNumber);
-                                    // The modal dialog blocks this sensor thread until it is
-                                    // closed.
-                                    upgradeFormInstance.ShowDialog(this);
+                                    // The modal dialog is shown on the UI thread, and Invoke
+                                    // blocks this sensor thread until it is closed.
+                                    Invoke(new Action(() => { using (UpgradeFirmwareForm upgradeFormInstance = new USBPowerMeter.UpgradeFirmwareForm(upgradeModeSerialNumber)) upgradeFormInstance.ShowDialog(this); }));
                                     firmwareLoadInProgress = false;
                                 }
 

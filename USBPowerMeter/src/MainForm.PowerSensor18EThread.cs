@@ -752,10 +752,9 @@ namespace USBPowerMeter
                                  if(isSensorInUpgradeMode && (serialNo != "")) 
 				                {
 					                applicationResetMessage(true);
-                                   	UpgradeFirmwareForm f3 = new UpgradeFirmwareForm(serialNo);
-					                // ShowDialog blocks this worker thread until the upgrade form
-					                // closes.
-					                f3.ShowDialog(this);
+					                // The form is shown on the UI thread; Invoke blocks this worker
+					                // thread until the upgrade form closes.
+                                   	Invoke(new Action(() => { using (UpgradeFirmwareForm f3 = new UpgradeFirmwareForm(serialNo)) f3.ShowDialog(this); }));
                                     firmwareLoadInProgress = false;
                                  }
                             }

@@ -764,8 +764,7 @@ namespace USBPowerMeter {
                                             if (usbPath != "") {
                                                 
                                                 applicationResetMessage(true);
-                                                var frmUpgradeFirmwareForm = new UpgradeFirmwareForm(usbPath);
-                                                frmUpgradeFirmwareForm.ShowDialog(this);
+                                                Invoke(new Action(() => { using (var frmUpgradeFirmwareForm = new UpgradeFirmwareForm(usbPath)) frmUpgradeFirmwareForm.ShowDialog(this); }));
                                                 firmwareLoadInProgress = false;
                                             }
                                         }

@@ -406,8 +406,7 @@ namespace USBPowerMeter
                                 if (isSensorInUpgradeMode && COMPortWithError != "")
                                 {
                                     applicationResetMessage(true);
-                                    UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError);
-                                    collectUserRecords.ShowDialog(this);
+                                    Invoke(new Action(() => { using (UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError)) collectUserRecords.ShowDialog(this); }));
                                     firmwareLoadInProgress = false;      
                                 }                              
                             }
@@ -573,8 +572,8 @@ namespace USBPowerMeter
                             }
                             if (r.bOffsetTableApplied)
                             {
-                                Double temp = Double.Parse(answer) + GetOffsetFromTable(ref r);
-                                answer = temp.ToString("0.00");
+                                Double temp = Double.Parse(answer, CultureInfo.InvariantCulture) + GetOffsetFromTable(ref r);
+                                answer = temp.ToString("0.00", CultureInfo.InvariantCulture);
                             }
                             t2 = DateTime.Now;
                         }
@@ -591,7 +590,7 @@ namespace USBPowerMeter
                                         answer = answer.TrimStart('e');
                                         strsParese = answer.Split('$');
                                         r.status = short.Parse(strsParese[0]);
-                                        answer = answer.Substring(answer.IndexOf("$"));
+                                        answer = answer.Substring(answer.IndexOf("$") + 1);
                                     }
                                     else
                                     {
@@ -608,11 +607,11 @@ namespace USBPowerMeter
                         if (answer == "ERR" || answer == "" || answer == "TIMED_OUT" || answer.IndexOf("Aborted!") >= 0 || answer.IndexOf("OK") >= 0)
                         {
                             bresult = false;
-                            answer = r.answer.ToString();
+                            answer = r.answer.ToString(CultureInfo.InvariantCulture);
                             if (r.bOffsetTableApplied)
                             {
-                                Double temp = Double.Parse(answer) + GetOffsetFromTable(ref r);
-                                answer = temp.ToString("0.00");
+                                Double temp = Double.Parse(answer, CultureInfo.InvariantCulture) + GetOffsetFromTable(ref r);
+                                answer = temp.ToString("0.00", CultureInfo.InvariantCulture);
                             }
                         }
                         else
@@ -916,7 +915,7 @@ namespace USBPowerMeter
             finally
             {
                 UpdateMainForm("REMOVE", threadFlag.sPort);
-                r.requestPowerFlag = false;
+                if (r != null) r.requestPowerFlag = false;
                 UpdateMainForm("DONE", "");
 
 
@@ -938,15 +937,15 @@ namespace USBPowerMeter
 
                 display = releaseDelegate(display);
 
-                Qcontroller.Remove(r.myID);	// remove the Queue
-                if ((r.serialNo != null))
+                if (r != null) Qcontroller.Remove(r.myID);	// remove the Queue
+                if (r != null && r.serialNo != null)
                 {
                     SettingsStorage.Remove(r.serialNo);
                 }
                 LogForm.LogStatement("Removing " + Thread.CurrentThread.Name);
 
                 RemoveNodeFromTreeList(Thread.CurrentThread.Name);
-                sensorThreadList.Remove(r.myID);
+                if (r != null) sensorThreadList.Remove(r.myID);
                 sensorList.Remove(r);
 
             }
@@ -1180,8 +1179,7 @@ namespace USBPowerMeter
                                 if (isSensorInUpgradeMode && COMPortWithError != "")
                                 {
                                     applicationResetMessage(true);
-                                    UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError);
-                                    collectUserRecords.ShowDialog(this);
+                                    Invoke(new Action(() => { using (UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError)) collectUserRecords.ShowDialog(this); }));
                                     firmwareLoadInProgress = false;
                                 }
                             }
