@@ -730,9 +730,7 @@ namespace USBPowerMeter
                                     /* Open the firmware upgrade form for the sensor w/ the 
                                     * corresponding serial number *******/
 
-                                    // The modal dialog is shown on the UI thread, and Invoke
-                                    // blocks this sensor thread until it is closed.
-                                    Invoke(new Action(() => { using (UpgradeFirmwareForm upgradeFormInstance = new USBPowerMeter.UpgradeFirmwareForm(upgradeModeSerialNumber)) upgradeFormInstance.ShowDialog(this); }));
+                                    ShowUpgradeFirmwareForm(upgradeModeSerialNumber);
                                     firmwareLoadInProgress = false;
                                 }
 

@@ -752,9 +752,7 @@ namespace USBPowerMeter
                                  if(isSensorInUpgradeMode && (serialNo != "")) 
 				                {
 					                applicationResetMessage(true);
-					                // The form is shown on the UI thread; Invoke blocks this worker
-					                // thread until the upgrade form closes.
-                                   	Invoke(new Action(() => { using (UpgradeFirmwareForm f3 = new UpgradeFirmwareForm(serialNo)) f3.ShowDialog(this); }));
+                                   	ShowUpgradeFirmwareForm(serialNo);
                                     firmwareLoadInProgress = false;
                                  }
                             }

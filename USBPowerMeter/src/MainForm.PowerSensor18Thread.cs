@@ -764,7 +764,7 @@ namespace USBPowerMeter {
                                             if (usbPath != "") {
                                                 
                                                 applicationResetMessage(true);
-                                                Invoke(new Action(() => { using (var frmUpgradeFirmwareForm = new UpgradeFirmwareForm(usbPath)) frmUpgradeFirmwareForm.ShowDialog(this); }));
+                                                ShowUpgradeFirmwareForm(usbPath);
                                                 firmwareLoadInProgress = false;
                                             }
                                         }

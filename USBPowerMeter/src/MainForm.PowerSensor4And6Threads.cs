@@ -406,7 +406,7 @@ namespace USBPowerMeter
                                 if (isSensorInUpgradeMode && COMPortWithError != "")
                                 {
                                     applicationResetMessage(true);
-                                    Invoke(new Action(() => { using (UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError)) collectUserRecords.ShowDialog(this); }));
+                                    ShowUpgradeFirmwareForm(COMPortWithError);
                                     firmwareLoadInProgress = false;      
                                 }                              
                             }
@@ -1179,7 +1179,7 @@ namespace USBPowerMeter
                                 if (isSensorInUpgradeMode && COMPortWithError != "")
                                 {
                                     applicationResetMessage(true);
-                                    Invoke(new Action(() => { using (UpgradeFirmwareForm collectUserRecords = new UpgradeFirmwareForm(COMPortWithError)) collectUserRecords.ShowDialog(this); }));
+                                    ShowUpgradeFirmwareForm(COMPortWithError);
                                     firmwareLoadInProgress = false;
                                 }
                             }

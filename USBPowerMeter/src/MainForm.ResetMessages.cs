@@ -72,6 +72,15 @@ namespace USBPowerMeter
             }
         }
 
+        /// <summary>
+        /// Shows the firmware upgrade form for the sensor found in upgrade mode, modally on the UI
+        /// thread, and disposes it; a sensor thread that calls this waits until it is closed.
+        /// </summary>
+        private void ShowUpgradeFirmwareForm(string sensor)
+        {
+            Invoke(new Action(() => { using (UpgradeFirmwareForm form = new UpgradeFirmwareForm(sensor)) form.ShowDialog(this); }));
+        }
+
         private void DisplayMessage()
         {
             string driverPath = @"C:\Program Files";
